@@ -1,0 +1,6 @@
+public class UniqueID {
+    private static ulong _id = 0;
+    public static ulong NPCTempID() {
+        return ++_id;
+    }
+}
