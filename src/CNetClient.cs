@@ -36,7 +36,7 @@ public class CNetClient : Singleton<CNetClient>
 	/// <summary>
 	/// login配置.
 	/// </summary>
-    private CNetConfig _loginConfig = new CNetConfig("203.0.113.10", 20100);
+    private CNetConfig _loginConfig = new CNetConfig(Environment.GetEnvironmentVariable("GAME_LOGIN_HOST") ?? "203.0.113.10", 20100);
 	/// <summary>
 	/// 大厅配置.
 	/// </summary>

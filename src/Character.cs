@@ -9,11 +9,6 @@ public class Character : EntryPK
     private ulong _fbid;
 
     /// <summary>
-    /// 用來記錄該帳號的流程
-    /// </summary>
-    private uint _process;
-
-    /// <summary>
     /// 記錄該帳號最近一次的登錄時間，為0時以帳號ID代替
     /// </summary>
     private uint _okTime;
@@ -57,12 +52,6 @@ public class Character : EntryPK
     {
         get { return _okTime; }
         set { _okTime = value; }
-    }
-
-    public uint Process
-    {
-        get { return _process; }
-        set { _process = value; }
     }
 
     public ulong FBID

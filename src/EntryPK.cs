@@ -8,6 +8,11 @@ public abstract class EntryPK : Entry
     private SkillManager _skillM;
     private GameItemManager _itemM;
 
+    /// <summary>
+    /// 用來記錄該帳號的流程
+    /// </summary>
+    private uint _process;
+
     public EntryPK() {
         _skillM = new SkillManager(this);
         _itemM = new GameItemManager(this);
@@ -92,6 +97,12 @@ public abstract class EntryPK : Entry
         get { return _itemM; }
         set { _itemM = value; }
     }
+    public uint Process
+    {
+        get { return _process; }
+        set { _process = value; }
+    }
+
     public SkillManager skillM {
         get { return _skillM; }
     }

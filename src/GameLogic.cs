@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Database;
 using ProtoCmd;
 
 public class GameLogic : Singleton<GameLogic>

@@ -102,3 +102,11 @@ public class SMeiObjFactory : SingletonManager<SMeiObjFactory>, ObjLogicAndDataF
     }
     #endregion
 }
+
+/// <summary>
+/// Makes the logic of one picture on the field.
+/// </summary>
+public interface LogicFactory
+{
+    ObjLogic GetObjLogic(MeiObjUI meiObjUI);
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// Does the engine's part: loads the "Load" scene, runs 30 frames a second, and reads one command a
+/// line: click NAME, key KEYCODE, wait SECONDS, screen, quit. After each command it prints the screen.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        Host.LoadFirstScene("Load");
+        Pace(1f);
+        Console.WriteLine(Screen());
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0)
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line);
+            Console.WriteLine(Command(line));
+        }
+        if (!Host.QuitRequested)
+        {
+            Application.Quit();
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// Runs one typed command and gives the screen after it, or an error line.
+    /// </summary>
+    public static string Command(string line)
+    {
+        string[] parts = line.Split(new[] { ' ' }, 2);
+        string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+        switch (parts[0])
+        {
+            case "click":
+                GameObject go = Find(arg);
+                if (go == null)
+                {
+                    return "no active control or object named " + arg;
+                }
+                UICamera.currentTouchID = -1;
+                UICamera.Notify(go, "OnClick", null);
+                Pace(0.2f);
+                break;
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(arg, true, out key))
+                {
+                    return "no key " + arg;
+                }
+                Host.PressKey(key);
+                Pace(0.2f);
+                break;
+            case "wait":
+                float seconds;
+                if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                {
+                    return "wait needs seconds";
+                }
+                Pace(seconds);
+                break;
+            case "screen":
+                break;
+            case "quit":
+                Application.Quit();
+                return "quit";
+            default:
+                return "commands: click NAME, key KEYCODE, wait SECONDS, screen, quit";
+        }
+        return Screen();
+    }
+
+    /// <summary>
+    /// Runs frames for that many seconds, at the pace of the clock, so the game's own timers
+    /// (which read the system time) keep step with game time.
+    /// </summary>
+    static void Pace(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds * 30));
+        for (int i = 0; i < frames && !Host.QuitRequested; i++)
+        {
+            Host.Step();
+            if (Environment.GetEnvironmentVariable("EXAMPLE_FAST") == null)
+            {
+                Thread.Sleep(33);
+            }
+        }
+    }
+
+    static List<MirebexMenu> ActiveMenus()
+    {
+        List<MirebexMenu> menus = new List<MirebexMenu>();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MirebexMenu)))
+        {
+            MirebexMenu menu = (MirebexMenu)o;
+            if (menu.gameObject.activeInHierarchy)
+            {
+                menus.Add(menu);
+            }
+        }
+        return menus;
+    }
+
+    /// <summary>
+    /// The active control of that NameControl in the active menus, else an active object of that name.
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        GameObject byName = null;
+        foreach (MirebexMenu menu in ActiveMenus())
+        {
+            foreach (MirebexControl c in Controls(menu.transform))
+            {
+                if (c.NameControl == name)
+                {
+                    return c.gameObject;
+                }
+            }
+        }
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            GameObject go = ((Transform)o).gameObject;
+            if (go.name == name && go.activeInHierarchy)
+            {
+                byName = go;
+                break;
+            }
+        }
+        return byName;
+    }
+
+    static List<MirebexControl> Controls(Transform t)
+    {
+        List<MirebexControl> list = new List<MirebexControl>();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (!child.gameObject.activeSelf || child.GetComponent<MirebexMenu>() != null)
+            {
+                continue;
+            }
+            MirebexControl c = child.GetComponent<MirebexControl>();
+            if (c != null && !string.IsNullOrEmpty(c.NameControl))
+            {
+                list.Add(c);
+            }
+            list.AddRange(Controls(child));
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// The active menus, and in each the active named controls with their label texts.
+    /// </summary>
+    public static string Screen()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (MirebexMenu menu in ActiveMenus())
+        {
+            sb.Append("[" + menu.GetType().Name + "]");
+            foreach (MirebexControl c in Controls(menu.transform))
+            {
+                UILabel label = c.GetComponent<UILabel>();
+                sb.Append(" " + c.NameControl);
+                if (label != null && !string.IsNullOrEmpty(label.text))
+                {
+                    sb.Append("=\"" + label.text.Replace("\n", " ") + "\"");
+                }
+            }
+            sb.AppendLine();
+        }
+        return sb.ToString().TrimEnd();
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// What a CSocketConnector reports to its CEvent handler.
+/// </summary>
+public enum CEventType
+{
+    BeginConnect,
+    Connect,
+    ReceiveMessage,
+    Disconnect
+}

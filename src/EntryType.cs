@@ -1,0 +1,7 @@
+public enum EntryType
+{
+    None,
+    Main,
+    Player,
+    Monster
+}

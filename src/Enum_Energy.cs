@@ -1,0 +1,7 @@
+public enum Enum_Energy
+{
+    None,
+    Yellow,
+    Green,
+    Purple
+}

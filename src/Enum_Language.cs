@@ -1,0 +1,7 @@
+public enum Enum_Language
+{
+    Default = 0,
+    China,
+    English,
+    ChinaFan
+}

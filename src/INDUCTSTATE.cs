@@ -1,0 +1,6 @@
+public enum INDUCTSTATE
+{
+    NONE,
+    START,
+    DONE
+}

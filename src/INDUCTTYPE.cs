@@ -1,0 +1,6 @@
+public enum INDUCTTYPE
+{
+    ONLY_TALK,
+    CLICK_TARGET,
+    CLICK_RECT
+}

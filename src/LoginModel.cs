@@ -1,0 +1,121 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Listens to MainEType.LoginModel and hands each LoginType to the code that handles it: the
+/// offline or online start, the busy overlay of the connections, the Facebook login and logout, the
+/// shop, asking friends for a life and the PK wait.
+/// </summary>
+public class LoginModel : MonoBehaviour
+{
+    /// <summary>
+    /// Set by CNetClient just before it closes the hall socket for the game server, so that
+    /// disconnect is not taken as a loss of the network.
+    /// </summary>
+    public static bool changeToGame;
+
+    /// <summary>
+    /// True once the player has started the game; only then does the hall's data start it again.
+    /// </summary>
+    private static bool _gameStarted;
+
+    void Awake()
+    {
+        Messager.AddListener<LoginType, string>(MainEType.LoginModel.ToString(), onLogin);
+    }
+
+    private void onLogin(LoginType type, string val)
+    {
+        switch (type)
+        {
+            case LoginType.Login:
+                _gameStarted = true;
+                if (FBUtils.IsLogin)
+                {
+                    Singleton<CNetClient>.Instance.init();
+                }
+                else
+                {
+                    GameApp.startGame();
+                }
+                break;
+            case LoginType.HallConnected:
+                if (_gameStarted)
+                {
+                    GameApp.startGame();
+                }
+                else
+                {
+                    MirebexReciver.netConnectedUI(string.Empty, false);
+                }
+                break;
+            case LoginType.LoginBeginConnect:
+            case LoginType.GameBeginConnect:
+                MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
+                break;
+            case LoginType.GameConnected:
+                MirebexReciver.netConnectedUI(string.Empty, false);
+                break;
+            case LoginType.HallDisConnect:
+                if (changeToGame)
+                {
+                    changeToGame = false;
+                }
+                else
+                {
+                    StartCoroutine(MirebexReciver.ChangeUiByDisconnet("网络连接断开"));
+                }
+                break;
+            case LoginType.GameDisConnect:
+                StartCoroutine(MirebexReciver.ChangeUiByDisconnet("网络连接断开"));
+                break;
+            case LoginType.NetNone:
+                StartCoroutine(MirebexReciver.netConnectedUI("网络连接超时", true, 3));
+                break;
+            case LoginType.FBBeginConnect:
+                FBUtils.login();
+                StartCoroutine(waitFBSession());
+                break;
+            case LoginType.FBSelfInfoOk:
+                if (string.IsNullOrEmpty(val))
+                {
+                    FBUtils.IsLogin = true;
+                    FlUtil.setUser(MainCharacter.uid);
+                    Singleton<CNetClient>.Instance.DisconnectServer();
+                    Singleton<CNetClient>.Instance.init();
+                    Singleton<MenuManager>.Instance.updateFBStateControl();
+                }
+                break;
+            case LoginType.FBDisConnect:
+                FBUtils.IsLogin = false;
+                MainCharacter.resetFBInfo();
+                Singleton<MenuManager>.Instance.updateFBStateControl();
+                if (_gameStarted)
+                {
+                    GameApp.startGame();
+                }
+                break;
+            case LoginType.ShopLogin:
+                Singleton<ShopManager>.Instance.requestShopData();
+                break;
+            case LoginType.HpLogin:
+                FBUtils.requestDialog(Configur.getLanguage("求助好友"), "204", "request");
+                break;
+            case LoginType.PkwaitLogin:
+                Singleton<MenuManager>.Instance.setState<PKWaitMenu>();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The Facebook login answers later; the player's own data is asked for once the session is valid.
+    /// </summary>
+    private IEnumerator waitFBSession()
+    {
+        while (!FBUtils.isSessionValid())
+        {
+            yield return null;
+        }
+        FBUtils.updateMyFBInfo();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Finds the data of a picture by its sprite name.
+/// </summary>
+public interface ObjDataFactory
+{
+    ObjDataBase GetObjData(string NameSprite);
+}

@@ -1,0 +1,54 @@
+using System;
+
+namespace ProtoCmd
+{
+    /// <summary>
+    /// Game to each target of a RequestUseObject: player accid used objid on the receiver.
+    /// </summary>
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name="ResponseUseObject")]
+    public class ResponseUseObject : global::ProtoBuf.IExtensible
+    {
+        private ulong _accid;
+        private uint _objid;
+        private int _time;
+        private float _value;
+        ProtoBuf.IExtension extensionObject;
+
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name="accid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public ulong accid
+        {
+            get { return this._accid; }
+            set { this._accid = value; }
+        }
+
+        [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name="objid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public uint objid
+        {
+            get { return this._objid; }
+            set { this._objid = value; }
+        }
+
+        [global::System.ComponentModel.DefaultValue(default(int)), global::ProtoBuf.ProtoMember(3, IsRequired = false, Name="time", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public int time
+        {
+            get { return this._time; }
+            set { this._time = value; }
+        }
+
+        [global::System.ComponentModel.DefaultValue(default(float)), global::ProtoBuf.ProtoMember(4, IsRequired = false, Name="value", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+        public float value
+        {
+            get { return this._value; }
+            set { this._value = value; }
+        }
+
+        #region IExtensible Members
+
+        ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+
+        #endregion
+    }
+}

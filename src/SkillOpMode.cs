@@ -1,0 +1,7 @@
+public enum SkillOpMode
+{
+    Active,
+    Forever,
+    Passive,
+    State
+}

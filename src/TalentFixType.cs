@@ -1,0 +1,6 @@
+public enum TalentFixType
+{
+    CD,
+    DURATION,
+    VALUE
+}

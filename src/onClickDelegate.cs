@@ -1,0 +1,4 @@
+/// <summary>
+/// Deferred button click.
+/// </summary>
+public delegate void onClickDelegate();
