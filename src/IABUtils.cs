@@ -24,6 +24,19 @@ public class IABUtils {
         string base64EncodedPublicKey = "YOUR_BASE64_ENCODED_PUBLIC_KEY";
 
 
+        // The plugin's events reach the Messager events below, and the store's answer to init sets
+        // IsSupport.
+        GoogleIABManager.billingSupportedEvent += () => IsSupport = true;
+        GoogleIABManager.billingNotSupportedEvent += (error) => IsSupport = false;
+        GoogleIABManager.queryInventorySucceededEvent += (purchases, skus) => {
+            Messager.Broadcast<List<GooglePurchase>, string>(MainEType.IABPurchaseList.ToString(), purchases, string.Empty);
+            Messager.Broadcast<List<GoogleSkuInfo>, string>(MainEType.IABSkuList.ToString(), skus, string.Empty);
+        };
+        GoogleIABManager.purchaseSucceededEvent += (purchase) => Messager.Broadcast<GooglePurchase, string>(MainEType.IABPurchase.ToString(), purchase, string.Empty);
+        GoogleIABManager.purchaseFailedEvent += (error) => Messager.Broadcast<GooglePurchase, string>(MainEType.IABPurchase.ToString(), null, error);
+        GoogleIABManager.consumePurchaseSucceededEvent += (purchase) => Messager.Broadcast<GooglePurchase, string>(MainEType.IABConsume.ToString(), purchase, string.Empty);
+        GoogleIABManager.consumePurchaseFailedEvent += (error) => Messager.Broadcast<GooglePurchase, string>(MainEType.IABConsume.ToString(), null, error);
+
         //开启调试
         GoogleIAB.enableLogging(true);
         GoogleIAB.init(base64EncodedPublicKey);

@@ -1,44 +1,12 @@
 // Stand-in for Prime31 Google In-App Billing (Android): the plugin's events. GoogleIAB raises them on
-// the calling thread. The answer to init is kept for a listener that subscribes after init ran
-// (the real plugin answers init later, after binding to the store).
+// the calling thread.
 using System;
 using System.Collections.Generic;
 
 public static class GoogleIABManager
 {
-    private static Action _billingSupported;
-    private static Action<string> _billingNotSupported;
-    private static bool? _pendingSupport;
-    private static string _pendingError;
-
-    public static event Action billingSupportedEvent
-    {
-        add
-        {
-            _billingSupported += value;
-            if (_pendingSupport == true)
-            {
-                _pendingSupport = null;
-                value();
-            }
-        }
-        remove { _billingSupported -= value; }
-    }
-
-    public static event Action<string> billingNotSupportedEvent
-    {
-        add
-        {
-            _billingNotSupported += value;
-            if (_pendingSupport == false)
-            {
-                _pendingSupport = null;
-                value(_pendingError);
-            }
-        }
-        remove { _billingNotSupported -= value; }
-    }
-
+    public static event Action billingSupportedEvent;
+    public static event Action<string> billingNotSupportedEvent;
     public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
     public static event Action<string> queryInventoryFailedEvent;
     public static event Action<GooglePurchase> purchaseSucceededEvent;
@@ -48,21 +16,12 @@ public static class GoogleIABManager
 
     internal static void reportBilling(bool supported, string error)
     {
-        if (supported && _billingSupported != null)
+        if (supported)
         {
-            _billingSupported();
+            if (billingSupportedEvent != null) billingSupportedEvent();
         }
-        else if (!supported && _billingNotSupported != null)
-        {
-            _billingNotSupported(error);
-        }
-        else
-        {
-            _pendingSupport = supported;
-            _pendingError = error;
-        }
+        else if (billingNotSupportedEvent != null) billingNotSupportedEvent(error);
     }
-
     internal static void reportInventory(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus, string error)
     {
         if (error == null)
