@@ -48,8 +48,8 @@ public class CoreTests
     [Fact]
     public void TimerFiresOncePerInterval()
     {
-        RTime now = new RTime(0);
         Timer timer = new Timer(1000);
+        RTime now = new RTime(0);
         Assert.True(timer.Check(ref now));
         Assert.False(timer.Check(ref now));
         now.AddDelay(999);

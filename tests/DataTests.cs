@@ -9,13 +9,7 @@ public class DataTests
 {
     private static Configur LoadConfigur()
     {
-        Host.Reset();
-        string prefs = Path.Combine(Path.GetTempPath(), "game-data-tests");
-        if (Directory.Exists(prefs))
-        {
-            Directory.Delete(prefs, true);
-        }
-        PlayerPrefs.Folder = prefs;
+        GameRun.Reset();
         Configur c = Resources.Load("Configur") as Configur;
         c.init();
         return c;

@@ -145,7 +145,7 @@ namespace UnityEngine
     {
         public static bool runInBackground;
         public static int targetFrameRate = -1;
-        public static string loadedLevelName { get; internal set; }
+        public static string loadedLevelName { get; internal set; } = "";
         private static AsyncOperation loading;
 
         // Setting UNITY_PLATFORM (a RuntimePlatform name); Android by default.

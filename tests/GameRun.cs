@@ -1,0 +1,91 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the program as the example does, after putting the game's static state back to that of a
+/// fresh process; typed commands go through the example's own Command.
+/// </summary>
+public static class GameRun
+{
+    /// <summary>
+    /// Engine, static state and PlayerPrefs (a fresh folder) as in a new process.
+    /// </summary>
+    public static void Reset()
+    {
+        Host.Reset();
+        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs");
+        if (Directory.Exists(prefs))
+        {
+            Directory.Delete(prefs, true);
+        }
+        PlayerPrefs.Folder = prefs;
+        Environment.SetEnvironmentVariable("EXAMPLE_FAST", "1");
+        ((IDictionary)typeof(Messager).GetField("_events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        // InductDeal registers its listeners once, when it is made.
+        typeof(InductDeal).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(LoginModel).GetField("_gameStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        SingletonT<GameSave>.Instance = null;
+        MainCharacter.Instance = null;
+        MainCharacter.uid = "0";
+        GameApp.Mode = GameMode.None;
+        MirebexButton.isSynToServer = false;
+        FBUtils.IsLogin = false;
+        CNetClient.socket = CNetClient.loginSocket = CNetClient.hallSocket = CNetClient.gameSocket = null;
+        CNetClient.endConnectTime = 0;
+    }
+
+    /// <summary>
+    /// Loads the Load scene, runs frames until Game is up and has run its first second; returns
+    /// what the game logged meanwhile.
+    /// </summary>
+    public static string Start()
+    {
+        Reset();
+        return Logged(() =>
+        {
+            Host.LoadFirstScene("Load");
+            for (int i = 0; i < 100 && Application.loadedLevelName != "Game"; i++)
+            {
+                Host.Step();
+            }
+            Host.Run(1.2f);
+        });
+    }
+
+    public static string Logged(Action a)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(log));
+        try
+        {
+            a();
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>
+    /// A typed command, as the example runs it; gives the screen printed after it.
+    /// </summary>
+    public static string Type(string command)
+    {
+        string screen = Program.Command(command);
+        if (screen.StartsWith("no "))
+        {
+            throw new InvalidOperationException(screen);
+        }
+        return screen;
+    }
+
+    public static bool Shown<T>() where T : MirebexMenu
+    {
+        return Singleton<MenuManager>.Instance.getMenu<T>().gameObject.activeInHierarchy;
+    }
+}
