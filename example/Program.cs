@@ -113,11 +113,19 @@ public static class Program
     }
 
     /// <summary>
-    /// The active control of that NameControl in the active menus, else an active object of that name.
+    /// The active control of that NameControl in the active menus, else an active object of that
+    /// name; "A/B" is the child B of the control or object A.
     /// </summary>
     public static GameObject Find(string name)
     {
         GameObject byName = null;
+        int slash = name.IndexOf('/');
+        if (slash > 0)
+        {
+            GameObject parent = Find(name.Substring(0, slash));
+            Transform child = parent == null ? null : parent.transform.Find(name.Substring(slash + 1));
+            return child == null ? null : child.gameObject;
+        }
         foreach (MirebexMenu menu in ActiveMenus())
         {
             foreach (MirebexControl c in Controls(menu.transform))
@@ -176,6 +184,18 @@ public static class Program
                 if (label != null && !string.IsNullOrEmpty(label.text))
                 {
                     sb.Append("=\"" + label.text.Replace("\n", " ") + "\"");
+                }
+                UICheckbox box = c.GetComponent<UICheckbox>();
+                Collider col = c.GetComponent<Collider>();
+                sb.Append(box != null && box.isChecked ? "(on)" : col != null && !col.enabled ? "(off)" : "");
+            }
+            // The field items have no control name: each shows as its object's name and its item's name.
+            foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MeiObjUI)))
+            {
+                MeiObjUI item = (MeiObjUI)o;
+                if (item.objLogic != null && item.transform.parent == menu.transform && item.gameObject.activeInHierarchy)
+                {
+                    sb.Append(" " + item.name + "=" + item.objLogic.ObjDat.Name);
                 }
             }
             sb.AppendLine();

@@ -103,6 +103,8 @@ public class IABUtils {
 		if( purchase.purchaseState == GooglePurchase.GooglePurchaseState.Purchased )
 		{
 			// since the item is purchased we consume it which will fire an IAB_consumeSucceeded or IAB_consumeFailed event
+			// Only a paid sku waits for its consume; a refused one is bought again on the next try.
+			purchaseList.Add(purchase.productId);
 			_consume( purchase.productId );
 		}
 		else
@@ -163,7 +165,6 @@ public class IABUtils {
             _consume(sku);
             purchaseList.Remove(sku);
         } else {
-            purchaseList.Add(sku);
             GoogleIAB.purchaseProduct(sku);
         }
     }

@@ -15,7 +15,8 @@ public class LoginModel : MonoBehaviour
     public static bool changeToGame;
 
     /// <summary>
-    /// True once the player has started the game; only then does the hall's data start it again.
+    /// Set when the player starts the game online ("开始游戏" or a Facebook login); the hall's data
+    /// then starts it, once. Other hall logins (after a PK round or a relogin) leave the menus alone.
     /// </summary>
     private static bool _gameStarted;
 
@@ -29,9 +30,10 @@ public class LoginModel : MonoBehaviour
         switch (type)
         {
             case LoginType.Login:
-                _gameStarted = true;
                 if (FBUtils.IsLogin)
                 {
+                    _gameStarted = true;
+                    MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
                     Singleton<CNetClient>.Instance.init();
                 }
                 else
@@ -42,6 +44,7 @@ public class LoginModel : MonoBehaviour
             case LoginType.HallConnected:
                 if (_gameStarted)
                 {
+                    _gameStarted = false;
                     GameApp.startGame();
                 }
                 else
@@ -54,6 +57,8 @@ public class LoginModel : MonoBehaviour
                 MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
                 break;
             case LoginType.GameConnected:
+                // Our own close of the hall socket reports no disconnect, so the flag ends here.
+                changeToGame = false;
                 MirebexReciver.netConnectedUI(string.Empty, false);
                 break;
             case LoginType.HallDisConnect:
@@ -70,6 +75,7 @@ public class LoginModel : MonoBehaviour
                 StartCoroutine(MirebexReciver.ChangeUiByDisconnet("网络连接断开"));
                 break;
             case LoginType.NetNone:
+                _gameStarted = false;
                 StartCoroutine(MirebexReciver.netConnectedUI("网络连接超时", true, 3));
                 break;
             case LoginType.FBBeginConnect:
@@ -81,6 +87,8 @@ public class LoginModel : MonoBehaviour
                 {
                     FBUtils.IsLogin = true;
                     FlUtil.setUser(MainCharacter.uid);
+                    _gameStarted = true;
+                    MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
                     Singleton<CNetClient>.Instance.DisconnectServer();
                     Singleton<CNetClient>.Instance.init();
                     Singleton<MenuManager>.Instance.updateFBStateControl();
@@ -90,10 +98,7 @@ public class LoginModel : MonoBehaviour
                 FBUtils.IsLogin = false;
                 MainCharacter.resetFBInfo();
                 Singleton<MenuManager>.Instance.updateFBStateControl();
-                if (_gameStarted)
-                {
-                    GameApp.startGame();
-                }
+                GameApp.startGame();
                 break;
             case LoginType.ShopLogin:
                 Singleton<ShopManager>.Instance.requestShopData();

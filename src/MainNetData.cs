@@ -78,8 +78,9 @@ public class MainNetData : Singleton<MainNetData>
             return;
 
         // Hp and gold changes are ignored until server data has been applied once, so start-up
-        // values do not overwrite the saved ones.
-        if (!_updateComplete)
+        // values do not overwrite the saved ones; a new server character has none saved, so its
+        // starter award is kept (as its items are, through ItemChangeToSer's updateNow).
+        if (!_updateComplete && !NetData.newchar)
             return;
 
         NetData.hp = (uint)data;
@@ -94,7 +95,7 @@ public class MainNetData : Singleton<MainNetData>
         if (NetData == null)
             return;
 
-        if (!_updateComplete)
+        if (!_updateComplete && !NetData.newchar)
             return;
         NetData.gold = (uint)data;
         _dirtyData = true;

@@ -193,6 +193,8 @@ public class MirebexButton : MirebexControl
                 break;
 
             case "返回主界面":
+                // "开始游戏" reloads both saves (GameApp.startGame), so they are written first.
+                GameApp.saveGame();
                 Singleton<MenuManager>.Instance.setState<StartMenu>();
 
                 break;

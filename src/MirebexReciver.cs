@@ -46,12 +46,12 @@ public static class MirebexReciver
     {
         switch (paraCmd)
         {
-            // Loading starts before the sync broadcast and before the progress ranking is reset.
+            // The progress ranking is reset before loading adds this round's players to it.
             case (byte)ProtoCmd.ParaType.PARA_GAME_INIT:
                 ProtoCmd.GameInitParam game = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameInitParam>(rev.data);
+                Singleton<ProgressSortManage>.Instance.reset();
                 Singleton<GameLogic>.Instance.startLoading(game);
                 Messager.Broadcast<MainNetData.UpdateSingal>(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.None);
-                Singleton<ProgressSortManage>.Instance.reset();
                 break;
             case (byte)ProtoCmd.ParaType.PARA_GAME_RESULT:
                 ProtoCmd.GameResult result = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameResult>(rev.data);

@@ -35,6 +35,14 @@ public static class GameRun
         FBUtils.IsLogin = false;
         CNetClient.socket = CNetClient.loginSocket = CNetClient.hallSocket = CNetClient.gameSocket = null;
         CNetClient.endConnectTime = 0;
+        // The plugins' stand-ins keep their state and listeners in statics too.
+        foreach (FieldInfo f in typeof(GoogleIABManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+        {
+            f.SetValue(null, null);
+        }
+        GoogleIAB.resetForTest();
+        IABUtils.IsWorking = false;
+        Prime31.FacebookStandIn.Reset();
     }
 
     /// <summary>

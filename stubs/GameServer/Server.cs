@@ -187,8 +187,10 @@ namespace GameServer
             {
                 Verify(p, Get<LoginGameVerifyAccount>(cmd));
             }
-            else if (p.acc != null && p.port == HallPort && cmd.mainCmd == (byte)MainType.USERCMD_HALL)
+            else if (p.acc != null && cmd.mainCmd == (byte)MainType.USERCMD_HALL
+                && (p.port == HallPort || cmd.paraCmd == (byte)ParaType.PARA_HALL_MAINDATA))
             {
+                // the record sync also goes over the game socket (a round's gold, CloseGameSocket)
                 Hall(p, cmd);
             }
             else if (p.acc != null && p.port == GamePort && cmd.mainCmd == (byte)MainType.USERCMD_GAME)
@@ -325,7 +327,7 @@ namespace GameServer
                     {
                         ranking.friendStageList.Add(new ResponseFriendSelectedStage.FriendStage
                         {
-                            rank = ranking.friendStageList.Count + 1,
+                            rank = ranking.friendStageList.Count,     // zero-based: the client shows rank + 1
                             uid = a.fbid,
                             score = a.stages[stage].lastStageScore
                         });
@@ -455,6 +457,7 @@ namespace GameServer
                 room.progress[p.acc.accid] = new GameProgress.ProgressData { accid = p.acc.accid };
             }
             room.peers.ForEach(p => Send(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_INIT, init));
+            SendProgress(room);     // everyone at 0: the client ranks itself only from progress
             room.start = DateTime.UtcNow;
             room.timer = new Timer(_ => { lock (s_lock) { EndRoom(room); } }, null, (int)Param.basetime * 1000, Timeout.Infinite);
         }

@@ -1,0 +1,103 @@
+extern alias server;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Prime31;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServer.Server;
+
+// The login as a player does it: the offline first play and the local save, and the Facebook login
+// through the server stand-in's login and hall to the player's server data.
+public class LoginTests
+{
+    // A new process on the same PlayerPrefs: fresh statics, the saved file put back, Load → Game.
+    private static void Restart()
+    {
+        string file = Path.Combine(PlayerPrefs.Folder, "PlayerPrefs.json");
+        string saved = File.ReadAllText(file);
+        GameRun.Reset();
+        Directory.CreateDirectory(PlayerPrefs.Folder);
+        File.WriteAllText(file, saved);
+        Host.LoadFirstScene("Load");
+        for (int i = 0; i < 100 && Application.loadedLevelName != "Game"; i++)
+        {
+            Host.Step();
+        }
+        Host.Run(1.2f);
+    }
+
+    // Frames at a real-time pace, so the sockets' threads keep up, until done (at most 5 s).
+    private static void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 5)
+        {
+            Host.Step();
+            Thread.Sleep(5);
+        }
+    }
+
+    private static void AssertStarterAward()
+    {
+        Assert.True(GameRun.Shown<SingleMenu>());
+        Assert.Equal((600, 5), (MainCharacter.Instance.Gold, MainCharacter.Instance.Hp));
+        foreach (int id in new int[] { 200, 201, 202 })
+        {
+            Assert.Equal(4, MainCharacter.Instance.itemM.getEntry(id).Count);
+        }
+    }
+
+    [Fact]
+    public void FirstPlayGetsTheStarterAwardAndTheNextStartLoadsIt()
+    {
+        GameRun.Start();
+        GameRun.Type("click 开始游戏");
+        Assert.Contains("hp=\"5\"", GameRun.Type("click 选人OK"));
+        AssertStarterAward();
+        GameRun.Type("quit");
+
+        Restart();
+        GameRun.Type("click 开始游戏");
+
+        Assert.False(GameRun.Shown<ChooseHeroMenu>());
+        AssertStarterAward();
+        Assert.Equal(1, MainCharacter.Instance.CurHeroID);
+    }
+
+    [Fact]
+    public void FacebookLoginReachesTheHallAndTheServersData()
+    {
+        Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
+        FacebookStandIn.Reset();
+        GameServer.Start();
+        try
+        {
+            // A new server account: the hero choice once the hall has answered, the busy overlay gone.
+            GameRun.Start();
+            GameRun.Type("click FB登陆");
+            Assert.True(FBUtils.IsLogin);
+            RunUntil(() => GameRun.Shown<ChooseHeroMenu>());
+            Assert.Equal(CSocketType.SOCKET_HALL, CNetClient.socketType);
+            Assert.False(GameRun.Shown<MumMenu>());
+            GameRun.Type("click 选人OK");
+            AssertStarterAward();
+            Host.Run(0.5f);
+
+            // The same account on a new device: the server's record, no hero choice.
+            GameRun.Start();
+            GameRun.Type("click FB登陆");
+            RunUntil(() => GameRun.Shown<SingleMenu>() || GameRun.Shown<ChooseHeroMenu>());
+            Assert.False(GameRun.Shown<ChooseHeroMenu>() || GameRun.Shown<MumMenu>());
+            AssertStarterAward();
+            Assert.Equal(1, MainCharacter.Instance.CurHeroID);
+            Assert.Equal(CNetClient.accid, MainCharacter.Instance.UlongID);
+        }
+        finally
+        {
+            GameServer.Stop();
+            FacebookStandIn.Reset();
+        }
+    }
+}

@@ -1,0 +1,203 @@
+extern alias server;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using Prime31;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServer.Server;
+
+// The shop (gold and in-app), lives, settings and Facebook messages, through the started program.
+public class ShopTests
+{
+    // Runs frames until done, letting the server stand-in's replies or the wall clock arrive.
+    private static bool Until(Func<bool> done, double seconds = 5)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < seconds)
+        {
+            Host.Step();
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    private static string Label(Type menu, string name)
+    {
+        return Singleton<MenuManager>.Instance.getControl<MirebexLabel>(menu, name).getTxt();
+    }
+
+    // Chooses the hero and pages through the first tutorial talk.
+    private static void ChooseHero()
+    {
+        GameRun.Type("click 选人OK");
+        GameRun.Type("click QuestMenu");
+        GameRun.Type("click QuestMenu");
+    }
+
+    // Logs in to Facebook and the server stand-in as a new player, then runs the test.
+    private static void Online(Action test, Action before = null)
+    {
+        // The plugin's events outlive a test; IABUtils.init subscribes them again at each start.
+        foreach (FieldInfo f in typeof(GoogleIABManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+        {
+            f.SetValue(null, null);
+        }
+        GoogleIAB.resetForTest();
+        Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
+        GameServer.Start();
+        try
+        {
+            GameRun.Start();
+            if (before != null)
+            {
+                before();
+            }
+            GameRun.Type("click FB登陆");
+            Until(() => GameRun.Shown<ChooseHeroMenu>());
+            ChooseHero();
+            test();
+        }
+        finally
+        {
+            Singleton<CNetClient>.Instance.DisconnectServer();
+            GameServer.Stop();
+            FacebookStandIn.Reset();
+        }
+    }
+
+    [Fact]
+    public void GoldBuysAnItemInTheShop()
+    {
+        Online(() =>
+        {
+            GameRun.Type("click 商店");
+            Assert.True(Until(() => GameRun.Shown<ShopMenu>()));
+            Assert.Equal(4, Singleton<ShopManager>.Instance.itemGird.transform.childCount);
+
+            GameRun.Type("click shop_item_base");     // the first item row: 3 magnifiers for 100
+
+            Assert.Equal("500", Label(typeof(ShopMenu), "shop_gold"));
+            Assert.Equal(7, MainCharacter.Instance.itemM.getEntry(200).Count);
+            GameRun.Type("click 商店返回");
+            Assert.True(GameRun.Shown<SingleMenu>());
+        });
+    }
+
+    [Fact]
+    public void InAppGoldIsRefusedUnlessPaidThenAddedAndSynced()
+    {
+        Online(() =>
+        {
+            GameRun.Type("click 商店");
+            Until(() => GameRun.Shown<ShopMenu>());
+
+            string log = GameRun.Logged(() => GameRun.Type("click shop_gold_base"));
+
+            Assert.Contains("购买金币失败", log);
+            Assert.Equal(600, MainCharacter.Instance.Gold);
+            Assert.False(IABUtils.IsWorking);
+
+            GoogleIAB.approveNextPurchaseForTest();
+            log = GameRun.Logged(() =>
+            {
+                GameRun.Type("click shop_gold_base");     // 10 × 100 gold
+                Until(() => false, 0.3);
+            });
+
+            Assert.Equal(1600, MainCharacter.Instance.Gold);
+            Assert.Equal(1600U, Singleton<MainNetData>.Instance.NetData.gold);
+            Assert.Contains("GameServer 20101: (3,1)", log);     // the record sync
+        });
+    }
+
+    [Fact]
+    public void AGiftAddsALifeAndARequestIsAnsweredWithOne()
+    {
+        Online(() =>
+        {
+            Assert.Equal("2", Label(typeof(SingleMenu), "信息条数"));
+            GameRun.Type("click 关卡1");
+            Singleton<GameLogic>.Instance.pveOKFail();
+            GameRun.Type("click 失败X");
+            Assert.Equal(4, MainCharacter.Instance.Hp);
+
+            GameRun.Type("click messageCheckAll");
+            GameRun.Type("click messageAccept");
+
+            Assert.Equal(5, MainCharacter.Instance.Hp);
+            Assert.False(Singleton<MenuManager>.Instance.getControl<MirebexLabel>(typeof(SingleMenu), "信息条数").transform.parent.gameObject.activeSelf);
+            Dictionary<string, object> answer = Assert.Single(FacebookStandIn.Requests);
+            Assert.Equal("100000000000002", ((Dictionary<string, object>)answer["to"])["id"]);
+            Assert.Contains("\"requesttype\":\"response\"", (string)answer["data"]);
+        }, () =>
+        {
+            FacebookStandIn.AddFriend("100000000000002", "Friend");
+            FacebookStandIn.AddRequest("100000000000002", "100000000000001", "{\"objid\":\"204\",\"requesttype\":\"response\"}", "a life");
+            FacebookStandIn.AddRequest("100000000000002", "100000000000001", "{\"objid\":\"204\",\"requesttype\":\"request\"}", "help");
+        });
+    }
+
+    [Fact]
+    public void ALostLifeComesBackWithTheClockAndARefillCostsGold()
+    {
+        GameRun.Start();
+        GameRun.Type("click 开始游戏");
+        ChooseHero();
+        GameRun.Type("click 关卡1");
+        Database.newCharConfig.UpdateHPTime = 2;
+        try
+        {
+            Singleton<GameLogic>.Instance.pveOKFail();
+            GameRun.Type("click 失败X");
+            Assert.Equal("4", Label(typeof(SingleMenu), "hp"));
+
+            Assert.True(Until(() => Label(typeof(SingleMenu), "hpTime") == "00:00:01", 1.5));
+            Assert.True(Until(() => MainCharacter.Instance.Hp == 5, 2.5));
+            Assert.Equal("5", Label(typeof(SingleMenu), "hp"));
+            Assert.Equal("充满", Label(typeof(SingleMenu), "hpTime"));
+        }
+        finally
+        {
+            Database.newCharConfig.UpdateHPTime = 1800;
+        }
+
+        Singleton<GameLogic>.Instance.pveOKFail();
+        GameRun.Type("click 失败X");
+        GameRun.Type("click 血量");
+        GameRun.Type("click 立刻补满");
+        Assert.Equal("金币不足！是否前往商店购买?", Label(typeof(TipMenu), "提示"));
+        GameRun.Type("click 取消");
+        MainCharacter.Instance.Gold = 2000;
+
+        GameRun.Type("click 立刻补满");
+
+        Assert.Equal(5, MainCharacter.Instance.Hp);
+        Assert.Equal(1, MainCharacter.Instance.Gold);
+    }
+
+    [Fact]
+    public void EnglishRelabelsTheLabelsAndOutlastsAReturnToTheStart()
+    {
+        GameRun.Start();
+        GameRun.Type("click 开始游戏");
+        ChooseHero();
+        Assert.Equal("充满", Label(typeof(SingleMenu), "hpTime"));
+
+        GameRun.Type("click 设置");
+        GameRun.Type("click 语言");
+        GameRun.Type("click 语言英语");
+
+        Assert.True(GameRun.Shown<SetMenu>());
+        Assert.Equal("Full", Label(typeof(SingleMenu), "hpTime"));
+        Assert.True(Singleton<MenuManager>.Instance.getControl<MirebexButton>(typeof(LanguageMenu), "语言英语").GetComponent<UICheckbox>().isChecked);
+
+        GameRun.Type("click 返回主界面");
+        GameRun.Type("click 开始游戏");     // reloads the saves: the same player, still in English
+
+        Assert.True(GameRun.Shown<SingleMenu>());
+        Assert.Equal("Full", Label(typeof(SingleMenu), "hpTime"));
+    }
+}
