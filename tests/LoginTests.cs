@@ -54,6 +54,7 @@ public class LoginTests
     {
         GameRun.Start();
         GameRun.Type("click 开始游戏");
+        Assert.Contains("选人标识2", GameRun.Type("click 选人2"));
         Assert.Contains("hp=\"5\"", GameRun.Type("click 选人OK"));
         AssertStarterAward();
         GameRun.Type("quit");
@@ -63,7 +64,7 @@ public class LoginTests
 
         Assert.False(GameRun.Shown<ChooseHeroMenu>());
         AssertStarterAward();
-        Assert.Equal(1, MainCharacter.Instance.CurHeroID);
+        Assert.Equal(3, MainCharacter.Instance.CurHeroID);
     }
 
     [Fact]
