@@ -281,8 +281,8 @@ public class MainCharacter : Character
     public void responseTotalStage(SynStageData rev)
     {
         // lastNum ends as the id of the last positive entry in list order, not necessarily the
-        // largest id. An empty list gives LevelProcess 1.
-        int lastNum = 0;
+        // largest id. An empty list gives LevelProcess 0, the first level.
+        int lastNum = -1;
         foreach (var item in rev.stageList)
         {
             if(item.lastStageID > 0)

@@ -202,6 +202,7 @@ public class PvpTests
             GameRun.Type("click 关卡1");
             GameRun.Type("click 推图");
             Countdown();
+            Assert.Equal(0, MainCharacter.Instance.LevelProcess);     // no stage on the server yet
             while (GameRun.Shown<QuestMenu>())
             {
                 GameRun.Type("click QuestMenu");
