@@ -13,6 +13,11 @@ public static class Program
     public static int Main(string[] args)
     {
         Console.OutputEncoding = Encoding.UTF8;
+        // The login server is the stand-in on this machine unless GAME_LOGIN_HOST says otherwise.
+        if (Environment.GetEnvironmentVariable("GAME_LOGIN_HOST") == null)
+        {
+            Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
+        }
         Host.LoadFirstScene("Load");
         Pace(1f);
         Console.WriteLine(Screen());

@@ -23,6 +23,7 @@ public static class GameRun
         }
         PlayerPrefs.Folder = prefs;
         Environment.SetEnvironmentVariable("EXAMPLE_FAST", "1");
+        Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
         ((IDictionary)typeof(Messager).GetField("_events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         // InductDeal registers its listeners once, when it is made.
         typeof(InductDeal).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
