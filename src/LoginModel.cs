@@ -32,9 +32,7 @@ public class LoginModel : MonoBehaviour
             case LoginType.Login:
                 if (FBUtils.IsLogin)
                 {
-                    _gameStarted = true;
-                    MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
-                    Singleton<CNetClient>.Instance.init();
+                    startOnline();
                 }
                 else
                 {
@@ -87,10 +85,8 @@ public class LoginModel : MonoBehaviour
                 {
                     FBUtils.IsLogin = true;
                     FlUtil.setUser(MainCharacter.uid);
-                    _gameStarted = true;
-                    MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
                     Singleton<CNetClient>.Instance.DisconnectServer();
-                    Singleton<CNetClient>.Instance.init();
+                    startOnline();
                     Singleton<MenuManager>.Instance.updateFBStateControl();
                 }
                 break;
@@ -110,6 +106,16 @@ public class LoginModel : MonoBehaviour
                 Singleton<MenuManager>.Instance.setState<PKWaitMenu>();
                 break;
         }
+    }
+
+    /// <summary>
+    /// Logs in to the servers with the busy overlay shown; the hall's data then starts the game.
+    /// </summary>
+    private void startOnline()
+    {
+        _gameStarted = true;
+        MirebexReciver.ChangeUiByBeginconnct("连接服务器中...");
+        Singleton<CNetClient>.Instance.init();
     }
 
     /// <summary>

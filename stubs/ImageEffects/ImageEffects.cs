@@ -1,5 +1,5 @@
-// Stand-in for Unity 4's Standard Assets "Image Effects": the effects only log when they are added,
-// enabled or disabled; nothing is rendered.
+// Stand-in for Unity 4's Standard Assets "Image Effects": the effects only log when they are added;
+// nothing is rendered.
 using UnityEngine;
 
 public class ImageEffectBase : MonoBehaviour
@@ -10,16 +10,6 @@ public class ImageEffectBase : MonoBehaviour
     {
         Debug.Log("[ImageEffects] " + GetType().Name + " added");
     }
-
-    void OnEnable()
-    {
-        Debug.Log("[ImageEffects] " + GetType().Name + " enabled");
-    }
-
-    void OnDisable()
-    {
-        Debug.Log("[ImageEffects] " + GetType().Name + " disabled");
-    }
 }
 
 public class PostEffectsBase : MonoBehaviour
@@ -27,16 +17,6 @@ public class PostEffectsBase : MonoBehaviour
     void Awake()
     {
         Debug.Log("[ImageEffects] " + GetType().Name + " added");
-    }
-
-    void OnEnable()
-    {
-        Debug.Log("[ImageEffects] " + GetType().Name + " enabled");
-    }
-
-    void OnDisable()
-    {
-        Debug.Log("[ImageEffects] " + GetType().Name + " disabled");
     }
 }
 
