@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -53,15 +55,40 @@ public static class GameRun
     public static string Start()
     {
         Reset();
-        return Logged(() =>
+        return Logged(Load);
+    }
+
+    /// <summary>
+    /// Loads the Load scene and runs frames until Game is up and has run its first second.
+    /// </summary>
+    public static void Load()
+    {
+        Host.LoadFirstScene("Load");
+        for (int i = 0; i < 100 && Application.loadedLevelName != "Game"; i++)
         {
-            Host.LoadFirstScene("Load");
-            for (int i = 0; i < 100 && Application.loadedLevelName != "Game"; i++)
-            {
-                Host.Step();
-            }
-            Host.Run(1.2f);
-        });
+            Host.Step();
+        }
+        Host.Run(1.2f);
+    }
+
+    /// <summary>
+    /// Runs frames at a real-time pace, so the sockets' threads, the server's replies and the wall
+    /// clock keep up, until done or that many seconds have passed; gives done().
+    /// </summary>
+    public static bool Until(Func<bool> done, double seconds = 5)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < seconds)
+        {
+            Host.Step();
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    public static string Label(Type menu, string name)
+    {
+        return Singleton<MenuManager>.Instance.getControl<MirebexLabel>(menu, name).getTxt();
     }
 
     public static string Logged(Action a)

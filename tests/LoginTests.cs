@@ -1,8 +1,6 @@
 extern alias server;
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -20,23 +18,7 @@ public class LoginTests
         GameRun.Reset();
         Directory.CreateDirectory(PlayerPrefs.Folder);
         File.WriteAllText(file, saved);
-        Host.LoadFirstScene("Load");
-        for (int i = 0; i < 100 && Application.loadedLevelName != "Game"; i++)
-        {
-            Host.Step();
-        }
-        Host.Run(1.2f);
-    }
-
-    // Frames at a real-time pace, so the sockets' threads keep up, until done (at most 5 s).
-    private static void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 5)
-        {
-            Host.Step();
-            Thread.Sleep(5);
-        }
+        GameRun.Load();
     }
 
     private static void AssertStarterAward()
@@ -79,7 +61,7 @@ public class LoginTests
             GameRun.Start();
             GameRun.Type("click FB登陆");
             Assert.True(FBUtils.IsLogin);
-            RunUntil(() => GameRun.Shown<ChooseHeroMenu>());
+            GameRun.Until(() => GameRun.Shown<ChooseHeroMenu>());
             Assert.Equal(CSocketType.SOCKET_HALL, CNetClient.socketType);
             Assert.False(GameRun.Shown<MumMenu>());
             GameRun.Type("click 选人OK");
@@ -89,7 +71,7 @@ public class LoginTests
             // The same account on a new device: the server's record, no hero choice.
             GameRun.Start();
             GameRun.Type("click FB登陆");
-            RunUntil(() => GameRun.Shown<SingleMenu>() || GameRun.Shown<ChooseHeroMenu>());
+            GameRun.Until(() => GameRun.Shown<SingleMenu>() || GameRun.Shown<ChooseHeroMenu>());
             Assert.False(GameRun.Shown<ChooseHeroMenu>() || GameRun.Shown<MumMenu>());
             AssertStarterAward();
             Assert.Equal(1, MainCharacter.Instance.CurHeroID);

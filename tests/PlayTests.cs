@@ -51,11 +51,6 @@ public class PlayTests
         return deltas;
     }
 
-    static string Label(System.Type menu, string name)
-    {
-        return Singleton<MenuManager>.Instance.getControl<MirebexLabel>(menu, name).getTxt();
-    }
-
     static ObjLogic FieldItem(bool inQuest)
     {
         foreach (ObjLogic o in Singleton<MeiObjManager>.Instance.TotalObjList)
@@ -109,8 +104,8 @@ public class PlayTests
         Assert.Equal((int)((sm.TimeRemain * c.timeConst + 15 * c.damageConst) * c.scoreStar[2]), (int)sm.Score);
         Assert.Equal(gold + hits + sm.Gold, MainCharacter.Instance.Gold);
         GameRun.Type("wait 3.5");
-        Assert.Equal(((int)sm.Score).ToString(), Label(typeof(ScoreWinMenu), "分数"));
-        Assert.Equal(sm.Gold.ToString(), Label(typeof(ScoreWinMenu), "金币"));
+        Assert.Equal(((int)sm.Score).ToString(), GameRun.Label(typeof(ScoreWinMenu), "分数"));
+        Assert.Equal(sm.Gold.ToString(), GameRun.Label(typeof(ScoreWinMenu), "金币"));
 
         // Back on the map the rabbit jumps on and level 2 opens; level 1 shows its stars.
         GameRun.Type("click 过关X");
@@ -149,7 +144,7 @@ public class PlayTests
 
         GameRun.Type("click 失败X");
         Assert.True(GameRun.Shown<SingleMenu>());
-        Assert.Equal("4", Label(typeof(SingleMenu), "hp"));
+        Assert.Equal("4", GameRun.Label(typeof(SingleMenu), "hp"));
         Assert.False(Program.Find("level2").GetComponent<LevelUI>().button.collider.enabled);
     }
 
@@ -165,10 +160,10 @@ public class PlayTests
         string screen = GameRun.Type("click 暂停");
         Assert.Contains("继续游戏 退出关卡", screen);
         Assert.Equal(0f, Time.timeScale);
-        string time = Label(typeof(PVEMenu), "时间");
+        string time = GameRun.Label(typeof(PVEMenu), "时间");
         Thread.Sleep(1100);
         GameRun.Type("wait 0.1");
-        Assert.Equal(time, Label(typeof(PVEMenu), "时间"));
+        Assert.Equal(time, GameRun.Label(typeof(PVEMenu), "时间"));
 
         Assert.DoesNotContain("继续游戏", GameRun.Type("click 继续游戏"));
         Assert.Equal(1f, Time.timeScale);
@@ -188,7 +183,7 @@ public class PlayTests
         GameRun.Type("click 心0");
         StartLevel("关卡1");
         // The level's time, the hero's 5 s and the booster's 10 s (paused by the tutorial).
-        Assert.Equal((GameApp.configur.timeGame + 5 + 10).ToString(), Label(typeof(PVEMenu), "时间"));
+        Assert.Equal((GameApp.configur.timeGame + 5 + 10).ToString(), GameRun.Label(typeof(PVEMenu), "时间"));
         while (GameRun.Shown<QuestMenu>())
         {
             GameRun.Type("click QuestMenu");

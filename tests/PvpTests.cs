@@ -1,8 +1,6 @@
 extern alias server;
 using System;
-using System.Diagnostics;
 using System.Net.Sockets;
-using System.Threading;
 using Prime31;
 using ProtoCmd;
 using UnityEngine;
@@ -73,16 +71,10 @@ public class PvpTests
         }
     }
 
-    // Frames at a real-time pace, so the sockets' threads keep up, until done (5 s at most).
+    // GameRun.Until, which must end done.
     private static void Until(Func<bool> done)
     {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 5)
-        {
-            Host.Step();
-            Thread.Sleep(5);
-        }
-        Assert.True(done());
+        Assert.True(GameRun.Until(done));
     }
 
     // A fresh start and the Facebook login; a new account chooses its hero and reads the first talk.

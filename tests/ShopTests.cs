@@ -1,9 +1,7 @@
 extern alias server;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
-using System.Threading;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -12,23 +10,6 @@ using GameServer = server::GameServer.Server;
 // The shop (gold and in-app), lives, settings and Facebook messages, through the started program.
 public class ShopTests
 {
-    // Runs frames until done, letting the server stand-in's replies or the wall clock arrive.
-    private static bool Until(Func<bool> done, double seconds = 5)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < seconds)
-        {
-            Host.Step();
-            Thread.Sleep(5);
-        }
-        return done();
-    }
-
-    private static string Label(Type menu, string name)
-    {
-        return Singleton<MenuManager>.Instance.getControl<MirebexLabel>(menu, name).getTxt();
-    }
-
     // Chooses the hero and pages through the first tutorial talk.
     private static void ChooseHero()
     {
@@ -56,7 +37,7 @@ public class ShopTests
                 before();
             }
             GameRun.Type("click FB登陆");
-            Until(() => GameRun.Shown<ChooseHeroMenu>());
+            GameRun.Until(() => GameRun.Shown<ChooseHeroMenu>());
             ChooseHero();
             test();
         }
@@ -74,12 +55,12 @@ public class ShopTests
         Online(() =>
         {
             GameRun.Type("click 商店");
-            Assert.True(Until(() => GameRun.Shown<ShopMenu>()));
+            Assert.True(GameRun.Until(() => GameRun.Shown<ShopMenu>()));
             Assert.Equal(4, Singleton<ShopManager>.Instance.itemGird.transform.childCount);
 
             GameRun.Type("click shop_item_base");     // the first item row: 3 magnifiers for 100
 
-            Assert.Equal("500", Label(typeof(ShopMenu), "shop_gold"));
+            Assert.Equal("500", GameRun.Label(typeof(ShopMenu), "shop_gold"));
             Assert.Equal(7, MainCharacter.Instance.itemM.getEntry(200).Count);
             GameRun.Type("click 商店返回");
             Assert.True(GameRun.Shown<SingleMenu>());
@@ -92,7 +73,7 @@ public class ShopTests
         Online(() =>
         {
             GameRun.Type("click 商店");
-            Until(() => GameRun.Shown<ShopMenu>());
+            GameRun.Until(() => GameRun.Shown<ShopMenu>());
 
             string log = GameRun.Logged(() => GameRun.Type("click shop_gold_base"));
 
@@ -104,7 +85,7 @@ public class ShopTests
             log = GameRun.Logged(() =>
             {
                 GameRun.Type("click shop_gold_base");     // 10 × 100 gold
-                Until(() => false, 0.3);
+                GameRun.Until(() => false, 0.3);
             });
 
             Assert.Equal(1600, MainCharacter.Instance.Gold);
@@ -118,7 +99,7 @@ public class ShopTests
     {
         Online(() =>
         {
-            Assert.Equal("2", Label(typeof(SingleMenu), "信息条数"));
+            Assert.Equal("2", GameRun.Label(typeof(SingleMenu), "信息条数"));
             GameRun.Type("click 关卡1");
             Singleton<GameLogic>.Instance.pveOKFail();
             GameRun.Type("click 失败X");
@@ -152,12 +133,12 @@ public class ShopTests
         {
             Singleton<GameLogic>.Instance.pveOKFail();
             GameRun.Type("click 失败X");
-            Assert.Equal("4", Label(typeof(SingleMenu), "hp"));
+            Assert.Equal("4", GameRun.Label(typeof(SingleMenu), "hp"));
 
-            Assert.True(Until(() => Label(typeof(SingleMenu), "hpTime") == "00:00:01", 1.5));
-            Assert.True(Until(() => MainCharacter.Instance.Hp == 5, 2.5));
-            Assert.Equal("5", Label(typeof(SingleMenu), "hp"));
-            Assert.Equal("充满", Label(typeof(SingleMenu), "hpTime"));
+            Assert.True(GameRun.Until(() => GameRun.Label(typeof(SingleMenu), "hpTime") == "00:00:01", 1.5));
+            Assert.True(GameRun.Until(() => MainCharacter.Instance.Hp == 5, 2.5));
+            Assert.Equal("5", GameRun.Label(typeof(SingleMenu), "hp"));
+            Assert.Equal("充满", GameRun.Label(typeof(SingleMenu), "hpTime"));
         }
         finally
         {
@@ -168,7 +149,7 @@ public class ShopTests
         GameRun.Type("click 失败X");
         GameRun.Type("click 血量");
         GameRun.Type("click 立刻补满");
-        Assert.Equal("金币不足！是否前往商店购买?", Label(typeof(TipMenu), "提示"));
+        Assert.Equal("金币不足！是否前往商店购买?", GameRun.Label(typeof(TipMenu), "提示"));
         GameRun.Type("click 取消");
         MainCharacter.Instance.Gold = 2000;
 
@@ -184,20 +165,20 @@ public class ShopTests
         GameRun.Start();
         GameRun.Type("click 开始游戏");
         ChooseHero();
-        Assert.Equal("充满", Label(typeof(SingleMenu), "hpTime"));
+        Assert.Equal("充满", GameRun.Label(typeof(SingleMenu), "hpTime"));
 
         GameRun.Type("click 设置");
         GameRun.Type("click 语言");
         GameRun.Type("click 语言英语");
 
         Assert.True(GameRun.Shown<SetMenu>());
-        Assert.Equal("Full", Label(typeof(SingleMenu), "hpTime"));
+        Assert.Equal("Full", GameRun.Label(typeof(SingleMenu), "hpTime"));
         Assert.True(Singleton<MenuManager>.Instance.getControl<MirebexButton>(typeof(LanguageMenu), "语言英语").GetComponent<UICheckbox>().isChecked);
 
         GameRun.Type("click 返回主界面");
         GameRun.Type("click 开始游戏");     // reloads the saves: the same player, still in English
 
         Assert.True(GameRun.Shown<SingleMenu>());
-        Assert.Equal("Full", Label(typeof(SingleMenu), "hpTime"));
+        Assert.Equal("Full", GameRun.Label(typeof(SingleMenu), "hpTime"));
     }
 }
