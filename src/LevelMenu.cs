@@ -130,9 +130,10 @@ public class LevelMenu : MirebexMenu {
 				#endregion
 				#region 关卡Icon
 
-				// No bounds check, unlike the other listeners.
 				Messager.AddListener<int,bool> (MainEType.lButtonChange.ToString (), (index, val) => {
 
+						if (index >= lButton_l.Count)
+								return;
 						lButton_l [index].change (val);
 				});
 				#endregion

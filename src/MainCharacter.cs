@@ -422,6 +422,10 @@ public class MainCharacter : Character
         CharacterManager.Instance.addEntry(Instance);
 
         Messager.Broadcast<int>(MainEType.UpdateLevelRabbit.ToString(),  Instance.LevelProcess);
+        // The saved fields were restored without their setters, so their broadcasts go out here.
+        Messager.Broadcast<int>(MainEType.UpdateLevelButton.ToString(), Instance.LevelProcess);
+        Messager.Broadcast<int>(MainEType.MainHp.ToString(), Instance.Hp);
+        Messager.Broadcast<int>(MainEType.MainGold.ToString(), Instance.Gold);
 		UnityEngine.Debug.Log("load"+Instance.LevelProcess);
 
         Singleton<MenuManager>.Instance.setState<SingleMenu>();

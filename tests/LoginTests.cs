@@ -47,6 +47,10 @@ public class LoginTests
         Assert.False(GameRun.Shown<ChooseHeroMenu>());
         AssertStarterAward();
         Assert.Equal(3, MainCharacter.Instance.CurHeroID);
+        // The loaded player shows as the saved one did: lives, gold in play, level 2 locked.
+        Assert.Equal("5", GameRun.Label(typeof(SingleMenu), "hp"));
+        Assert.Equal("600", GameRun.Label(typeof(PVEMenu), "金币"));
+        Assert.False(Program.Find("level2").GetComponent<LevelUI>().button.collider.enabled);
     }
 
     [Fact]

@@ -114,6 +114,8 @@ public class PlayTests
         LevelUI lv2 = Program.Find("level2").GetComponent<LevelUI>();
         Assert.True(lv1.star[2].gameObject.activeSelf && lv2.button.collider.enabled && !lv2.mask.gameObject.activeSelf);
         Assert.False(Program.Find("level3").GetComponent<LevelUI>().button.collider.enabled);
+        // Past the last level, as after winning it, a button change is dropped.
+        Messager.Broadcast<int, bool>(MainEType.lButtonChange.ToString(), 3, false);
     }
 
     [Fact]
@@ -142,7 +144,8 @@ public class PlayTests
         Assert.Equal(gold, MainCharacter.Instance.Gold);
         Assert.Equal(0, Singleton<ScoreManager>.Instance.Gold);
 
-        GameRun.Type("click 失败X");
+        // The level panel, opened from the level's button, closed as the level started.
+        Assert.DoesNotContain("推图", GameRun.Type("click 失败X"));
         Assert.True(GameRun.Shown<SingleMenu>());
         Assert.Equal("4", GameRun.Label(typeof(SingleMenu), "hp"));
         Assert.False(Program.Find("level2").GetComponent<LevelUI>().button.collider.enabled);
