@@ -54,6 +54,12 @@ public static class Program
                 {
                     return "no active control or object named " + arg;
                 }
+                // NGUI's touch reaches only an enabled collider.
+                Collider hit = go.GetComponent<Collider>();
+                if (hit != null && !hit.enabled)
+                {
+                    return "no click: " + arg + " is off";
+                }
                 UICamera.currentTouchID = -1;
                 UICamera.Notify(go, "OnClick", null);
                 Pace(0.2f);
@@ -81,7 +87,7 @@ public static class Program
                 Application.Quit();
                 return "quit";
             default:
-                return "commands: click NAME, key KEYCODE, wait SECONDS, screen, quit";
+                return "commands: click NAME[#N], key KEYCODE, wait SECONDS, screen, quit";
         }
         return Screen();
     }
@@ -118,12 +124,12 @@ public static class Program
     }
 
     /// <summary>
-    /// The active control of that NameControl in the active menus, else an active object of that
-    /// name; "A/B" is the child B of the control or object A.
+    /// The active control of that NameControl (or list row of that name) in the active menus, else an
+    /// active object of that name; "NAME#N" is the N-th of them in screen order, from 1; "A/B" is the
+    /// child B of the control or object A.
     /// </summary>
     public static GameObject Find(string name)
     {
-        GameObject byName = null;
         int slash = name.IndexOf('/');
         if (slash > 0)
         {
@@ -131,26 +137,46 @@ public static class Program
             Transform child = parent == null ? null : parent.transform.Find(name.Substring(slash + 1));
             return child == null ? null : child.gameObject;
         }
+        int n = 1;
+        int hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+        {
+            name = name.Substring(0, hash);
+        }
+        List<GameObject> found = new List<GameObject>();
         foreach (MirebexMenu menu in ActiveMenus())
         {
             foreach (MirebexControl c in Controls(menu.transform))
             {
-                if (c.NameControl == name)
+                if (ShownName(c) == name)
                 {
-                    return c.gameObject;
+                    found.Add(c.gameObject);
                 }
             }
         }
         foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
         {
             GameObject go = ((Transform)o).gameObject;
-            if (go.name == name && go.activeInHierarchy)
+            if (go.name == name && go.activeInHierarchy && !found.Contains(go))
             {
-                byName = go;
-                break;
+                found.Add(go);
             }
         }
-        return byName;
+        return n >= 1 && n <= found.Count ? found[n - 1] : null;
+    }
+
+    /// <summary>
+    /// A control's name on the screen: its NameControl, or for a list row (a clone under a grid) its
+    /// object's name; null for the others.
+    /// </summary>
+    static string ShownName(MirebexControl c)
+    {
+        if (!string.IsNullOrEmpty(c.NameControl))
+        {
+            return c.NameControl;
+        }
+        Transform parent = c.transform.parent;
+        return parent != null && parent.GetComponent<UIGrid>() != null ? c.name : null;
     }
 
     static List<MirebexControl> Controls(Transform t)
@@ -164,7 +190,7 @@ public static class Program
                 continue;
             }
             MirebexControl c = child.GetComponent<MirebexControl>();
-            if (c != null && !string.IsNullOrEmpty(c.NameControl))
+            if (c != null && ShownName(c) != null)
             {
                 list.Add(c);
             }
@@ -174,7 +200,32 @@ public static class Program
     }
 
     /// <summary>
-    /// The active menus, and in each the active named controls with their label texts.
+    /// The texts of the shown labels on t and inside it, and the count of its shown star sprites,
+    /// leaving out the named controls and rows inside it, which show for themselves.
+    /// </summary>
+    static int Inside(Transform t, List<string> texts)
+    {
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.text))
+        {
+            texts.Add(label.text.Replace("\n", " "));
+        }
+        int stars = t.GetComponent<UISprite>() != null && t.name.StartsWith("star", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            MirebexControl c = child.GetComponent<MirebexControl>();
+            if (child.gameObject.activeSelf && child.GetComponent<MirebexMenu>() == null && (c == null || ShownName(c) == null))
+            {
+                stars += Inside(child, texts);
+            }
+        }
+        return stars;
+    }
+
+    /// <summary>
+    /// The active menus, and in each the active named controls and list rows with the texts of their
+    /// shown labels, a ★ for each shown star.
     /// </summary>
     public static string Screen()
     {
@@ -184,12 +235,14 @@ public static class Program
             sb.Append("[" + menu.GetType().Name + "]");
             foreach (MirebexControl c in Controls(menu.transform))
             {
-                UILabel label = c.GetComponent<UILabel>();
-                sb.Append(" " + c.NameControl);
-                if (label != null && !string.IsNullOrEmpty(label.text))
+                List<string> texts = new List<string>();
+                int stars = Inside(c.transform, texts);
+                sb.Append(" " + ShownName(c));
+                if (texts.Count > 0)
                 {
-                    sb.Append("=\"" + label.text.Replace("\n", " ") + "\"");
+                    sb.Append("=\"" + string.Join("\",\"", texts) + "\"");
                 }
+                sb.Append(new string('★', stars));
                 UICheckbox box = c.GetComponent<UICheckbox>();
                 Collider col = c.GetComponent<Collider>();
                 sb.Append(box != null && box.isChecked ? "(on)" : col != null && !col.enabled ? "(off)" : "");
