@@ -429,8 +429,8 @@ public class ShopLogic
                 Skill skill = MainCharacter.Instance.skillM.getEntry(_skillid);
                 if (skill != null)
                 {
-                    // Gold is deducted only if the skill upgrade succeeds; the inventory copy's
-                    // level is kept in step with the skill.
+                    // Skill.upgrade takes the price (the next level's, as Gold here) only when it
+                    // succeeds; the inventory copy's level is kept in step with the skill.
                     if (skill.upgrade())
                     {
                         PropLogic skillitem = MainCharacter.Instance.itemM.getEntry(ObjID);
@@ -438,7 +438,6 @@ public class ShopLogic
                         skillitem.PropData.SkillLv = skillitem.SkillData.Lv;
                         MainCharacter.Instance.itemM.addEntry(skillitem);
                         Skilllv = skillitem.SkillData.Lv;
-                        MainCharacter.Instance.Gold -= Gold;
                         Messager.Broadcast<PropLogic, bool>(MainEType.ItemChangeToSer.ToString(), skillitem, false);
                     }
                 }

@@ -62,6 +62,13 @@ public class ShopTests
 
             Assert.Equal("500", GameRun.Label(typeof(ShopMenu), "shop_gold"));
             Assert.Equal(7, MainCharacter.Instance.itemM.getEntry(200).Count);
+
+            // The skill row: bought at 500, then upgraded to level 2 for its price, 1000, taken once.
+            MainCharacter.Instance.Gold = 3000;
+            GameRun.Type("click shop_skill_base");
+            GameRun.Type("click shop_skill_base");
+            Assert.Equal("1500", GameRun.Label(typeof(ShopMenu), "shop_gold"));
+            Assert.Equal(2, MainCharacter.Instance.skillM.getEntry(110).Data.Lv);
             GameRun.Type("click 商店返回");
             Assert.True(GameRun.Shown<SingleMenu>());
         });
