@@ -85,6 +85,9 @@ public class LoginModel : MonoBehaviour
                 {
                     FBUtils.IsLogin = true;
                     FlUtil.setUser(MainCharacter.uid);
+                    // The online start reloads the saves (GameApp.startGame); the local player and
+                    // settings are kept first, for the return to them at the logout.
+                    GameApp.saveGame();
                     Singleton<CNetClient>.Instance.DisconnectServer();
                     startOnline();
                     Singleton<MenuManager>.Instance.updateFBStateControl();

@@ -13,9 +13,10 @@ using UnityEngine;
 public static class GameRun
 {
     /// <summary>
-    /// Engine, static state and PlayerPrefs (a fresh folder) as in a new process.
+    /// Engine, static state and PlayerPrefs (a fresh folder) as in a new process; the Facebook
+    /// stand-in's shared state is emptied unless kept.
     /// </summary>
-    public static void Reset()
+    public static void Reset(bool keepFacebook = false)
     {
         Host.Reset();
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs");
@@ -26,6 +27,8 @@ public static class GameRun
         PlayerPrefs.Folder = prefs;
         Environment.SetEnvironmentVariable("EXAMPLE_FAST", "1");
         Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
+        Environment.SetEnvironmentVariable("FB_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "game-tests-facebook"));
+        Environment.SetEnvironmentVariable("FB_USER_ID", null);
         ((IDictionary)typeof(Messager).GetField("_events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         // InductDeal registers its listeners once, when it is made.
         typeof(InductDeal).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -45,16 +48,23 @@ public static class GameRun
         }
         GoogleIAB.resetForTest();
         IABUtils.IsWorking = false;
-        Prime31.FacebookStandIn.Reset();
+        if (keepFacebook)
+        {
+            FacebookAndroid.logout();
+        }
+        else
+        {
+            Prime31.FacebookStandIn.Reset();
+        }
     }
 
     /// <summary>
     /// Loads the Load scene, runs frames until Game is up and has run its first second; returns
     /// what the game logged meanwhile.
     /// </summary>
-    public static string Start()
+    public static string Start(bool keepFacebook = false)
     {
-        Reset();
+        Reset(keepFacebook);
         return Logged(Load);
     }
 

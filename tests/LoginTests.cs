@@ -57,7 +57,6 @@ public class LoginTests
     public void FacebookLoginReachesTheHallAndTheServersData()
     {
         Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
-        FacebookStandIn.Reset();
         GameServer.Start();
         try
         {

@@ -101,31 +101,45 @@ public class ShopTests
         });
     }
 
+    // Another start on the same server and Facebook stand-in, logged in as that Facebook user.
+    private static void LogInAs(string fbid)
+    {
+        GameRun.Start(true);
+        Environment.SetEnvironmentVariable("FB_USER_ID", fbid);
+        GameRun.Type("click FB登陆");
+        GameRun.Until(() => GameRun.Shown<ChooseHeroMenu>() || GameRun.Shown<SingleMenu>());
+        if (GameRun.Shown<ChooseHeroMenu>())
+        {
+            ChooseHero();
+        }
+    }
+
     [Fact]
-    public void AGiftAddsALifeAndARequestIsAnsweredWithOne()
+    public void ALifeAskedOfAFriendComesBackAsAGift()
     {
         Online(() =>
         {
-            Assert.Equal("2", GameRun.Label(typeof(SingleMenu), "信息条数"));
-            GameRun.Type("click 关卡1");
-            Singleton<GameLogic>.Instance.pveOKFail();
-            GameRun.Type("click 失败X");
-            Assert.Equal(4, MainCharacter.Instance.Hp);
+            // Out of lives, the player asks its friends: the stand-in's other user.
+            MainCharacter.Instance.Hp = 0;
+            GameRun.Type("click 血量");
+            GameRun.Type("click 求助好友");
 
+            // The friend's device shows the request; accepting it sends a life back.
+            LogInAs("100000000000002");
+            Assert.Equal("1", GameRun.Label(typeof(SingleMenu), "信息条数"));
             GameRun.Type("click messageCheckAll");
             GameRun.Type("click messageAccept");
-
-            Assert.Equal(5, MainCharacter.Instance.Hp);
             Assert.False(Singleton<MenuManager>.Instance.getControl<MirebexLabel>(typeof(SingleMenu), "信息条数").transform.parent.gameObject.activeSelf);
-            Dictionary<string, object> answer = Assert.Single(FacebookStandIn.Requests);
-            Assert.Equal("100000000000002", ((Dictionary<string, object>)answer["to"])["id"]);
-            Assert.Contains("\"requesttype\":\"response\"", (string)answer["data"]);
-        }, () =>
-        {
-            FacebookStandIn.AddFriend("100000000000002", "Friend");
-            FacebookStandIn.AddRequest("100000000000002", "100000000000001", "{\"objid\":\"204\",\"requesttype\":\"response\"}", "a life");
-            FacebookStandIn.AddRequest("100000000000002", "100000000000001", "{\"objid\":\"204\",\"requesttype\":\"request\"}", "help");
-        });
+
+            // The player's device: the gift adds a life, and no request is left.
+            LogInAs("100000000000001");
+            MainCharacter.Instance.Hp = 3;
+            Assert.Equal("1", GameRun.Label(typeof(SingleMenu), "信息条数"));
+            GameRun.Type("click messageCheckAll");
+            GameRun.Type("click messageAccept");
+            Assert.Equal(4, MainCharacter.Instance.Hp);
+            Assert.Empty(FacebookStandIn.Requests);
+        }, () => FacebookStandIn.AddFriend("100000000000002", "Friend"));
     }
 
     [Fact]

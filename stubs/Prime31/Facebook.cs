@@ -1,5 +1,6 @@
 // Stand-in for Prime31 P31RestKit's Facebook Graph client (Prime31.Facebook, HTTPVerb): answers the
-// Graph paths the game uses from FacebookStandIn's state, synchronously, with an error when there is no session.
+// Graph paths the game uses from FacebookStandIn's shared state, synchronously, with an error when there
+// is no session.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -39,8 +40,8 @@ namespace Prime31
 
         public void graphRequest(string path, HTTPVerb verb, Dictionary<string, object> parameters, Action<string, object> completionHandler)
         {
-            string error;
-            object result = answer(path, verb, parameters, out error);
+            string error = null;
+            object result = FacebookStandIn.Shared(() => answer(path, verb, parameters, out error));
             if (completionHandler != null)
                 completionHandler(error, error == null ? result : null);
         }
@@ -138,6 +139,8 @@ namespace Prime31
                 List<object> list = new List<object>();
                 foreach (Dictionary<string, object> f in FacebookStandIn.Friends)
                 {
+                    if ((string)f["id"] == node)
+                        continue;
                     Dictionary<string, object> friend = new Dictionary<string, object> { { "id", f["id"] }, { "name", f["name"] } };
                     if (fieldList.Contains("installed") && (bool)f["installed"])
                         friend["installed"] = true;
