@@ -16,7 +16,8 @@ public class LoginModel : MonoBehaviour
 
     /// <summary>
     /// Set when the player starts the game online ("开始游戏" or a Facebook login); the hall's data
-    /// then starts it, once. Other hall logins (after a PK round or a relogin) leave the menus alone.
+    /// then starts it, once. Other hall logins (after a PK round) leave the menus alone, but for the
+    /// one after leaving a race.
     /// </summary>
     private static bool _gameStarted;
 
@@ -40,7 +41,9 @@ public class LoginModel : MonoBehaviour
                 }
                 break;
             case LoginType.HallConnected:
-                if (_gameStarted)
+                // "退出关卡" in a race logs in again to bring the player back as a start does; a race
+                // that ended stays on its result (PKScoreMenu) until "结算返回".
+                if (_gameStarted || (GameApp.Mode == GameMode.PVP && Singleton<MenuManager>.Instance.isState(typeof(GameMenu))))
                 {
                     _gameStarted = false;
                     GameApp.startGame();

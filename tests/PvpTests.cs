@@ -111,6 +111,22 @@ public class PvpTests
         }
     }
 
+    // "在线pk" and "匹配" with the other (fbid 200) waiting too: matched, the other's head in slot 1;
+    // after a sync the client moves to the game server, then loading and the 3-2-1.
+    private static void Race(Other other)
+    {
+        GameRun.Type("click 在线pk");
+        other.Send(3, 4, new WantMatching { accid = other.accid, mode = 2 });
+        GameRun.Type("click 匹配");
+        Until(() => Head<PKWaitMenu>(1).Fbid == "200");
+        HallResponseGameInfo room = other.Read<HallResponseGameInfo>(3, 3);
+        other.Connect(GameServer.GamePort);
+        other.Send(2, 5, new LoginGameVerifyAccount { accid = other.accid, roomid = room.roomid, fbid = 200 });
+        GameRun.Type("wait 5.5");
+        Until(() => GameRun.Shown<LoadingMenu>());
+        Countdown();
+    }
+
     private static string QuestItem()
     {
         foreach (ObjLogic o in Singleton<MeiObjManager>.Instance.TotalObjList)
@@ -134,19 +150,8 @@ public class PvpTests
             GameServer.Param.questcount = 3;
             LogIn(true);
             Other other = otherOf(200);
-            GameRun.Type("click 在线pk");
-            other.Send(3, 4, new WantMatching { accid = other.accid, mode = 2 });
-            GameRun.Type("click 匹配");
-
-            // Matched: the other's head in slot 1; after a sync the client moves to the game server.
-            Until(() => Head<PKWaitMenu>(1).Fbid == "200");
-            HallResponseGameInfo room = other.Read<HallResponseGameInfo>(3, 3);
-            other.Connect(GameServer.GamePort);
-            other.Send(2, 5, new LoginGameVerifyAccount { accid = other.accid, roomid = room.roomid, fbid = 200 });
-            GameRun.Type("wait 5.5");
-            Until(() => GameRun.Shown<LoadingMenu>());
+            Race(other);
             Assert.Equal(CSocketType.SOCKET_GAME, CNetClient.socketType);
-            Countdown();
             Assert.True(GameRun.Shown<PVPMenu>() && GameRun.Shown<GameMenu>());
             Assert.Equal(("0/3", "0/3"), (Head<PVPMenu>(0).nameLabel.getTxt(), Head<PVPMenu>(1).nameLabel.getTxt()));
 
@@ -181,6 +186,22 @@ public class PvpTests
             Assert.True(GameRun.Shown<SingleMenu>());
             Until(() => Singleton<MainNetData>.Instance.NetData != record);
             Assert.Equal(gold + 33, (int)Singleton<MainNetData>.Instance.NetData.gold);
+        });
+    }
+
+    [Fact]
+    public void LeavingARaceLogsInAgainAndLandsOnTheMap()
+    {
+        Online(otherOf =>
+        {
+            LogIn(true);
+            Race(otherOf(200));
+            GameRun.Type("click 暂停");
+            GameRun.Type("click 退出关卡");
+
+            Until(() => GameRun.Shown<SingleMenu>());
+            Assert.False(GameRun.Shown<GameMenu>());
+            Assert.Equal(CSocketType.SOCKET_HALL, CNetClient.socketType);
         });
     }
 

@@ -522,6 +522,10 @@ namespace GameServer
             {
                 StartRoom(room);
             }
+            else if (room.timer != null && room.progress.Values.All(d => d.progress >= Param.questcount))
+            {
+                EndRoom(room);     // as after a find: every remaining player has found all
+            }
         }
     }
 }

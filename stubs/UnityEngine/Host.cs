@@ -9,7 +9,8 @@ namespace UnityEngine
         // Set by Application.Quit, after OnApplicationQuit has been called on every MonoBehaviour.
         public static bool QuitRequested;
 
-        // Drops every object and scheduled thing; time back to 0, timeScale 1, no input.
+        // Drops every object and scheduled thing; time back to 0, timeScale 1, no input, Random
+        // seeded anew.
         public static void Reset()
         {
             Scene.Clear();
@@ -19,7 +20,7 @@ namespace UnityEngine
             Input.Reset();
             PlayerPrefs.Forget();
             AudioSource.played.Clear();
-            Random.seed = 0;
+            Random.seed = new System.Random().Next();
             QuitRequested = false;
         }
 

@@ -192,7 +192,8 @@ namespace UnityEngine
     // Fixed seed, so a run can be repeated; Host.Reset seeds it again.
     public static class Random
     {
-        private static System.Random rng = new System.Random(0);
+        // Seeded anew at each start, as Unity does; a test that needs a fixed field sets seed.
+        private static System.Random rng = new System.Random();
 
         public static int seed
         {
