@@ -36,7 +36,7 @@ namespace Prime31
 
         /// <summary>
         /// Runs f on the shared state: the file is read into the lists, under a lock that keeps other
-        /// programs out, and written back after.
+        /// programs out, and written back after if f changed it.
         /// </summary>
         public static T Shared<T>(Func<T> f)
         {
@@ -47,7 +47,8 @@ namespace Prime31
             using (FileStream lockFile = Lock(file + ".lock"))
             {
                 _depth++;
-                Dictionary<string, object> state = File.Exists(file) ? Json.jsonDecode(File.ReadAllText(file)) as Dictionary<string, object> : null;
+                string text = File.Exists(file) ? File.ReadAllText(file) : null;
+                Dictionary<string, object> state = Json.jsonDecode(text) as Dictionary<string, object>;
                 Load(Friends, state, "users");
                 Load(Requests, state, "requests");
                 Load(Shares, state, "shares");
@@ -62,7 +63,9 @@ namespace Prime31
                     _depth--;
                 }
                 state = new Dictionary<string, object> { { "users", Friends }, { "requests", Requests }, { "shares", Shares }, { "seq", _requestSeq } };
-                File.WriteAllText(file, Json.jsonEncode(state));
+                string json = Json.jsonEncode(state);
+                if (json != text)
+                    File.WriteAllText(file, json);
                 return result;
             }
         }
