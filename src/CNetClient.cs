@@ -127,7 +127,8 @@ public class CNetClient : Singleton<CNetClient>
 	/// 连接大厅服务器
 	/// </summary>
 	public void ConnectHallServer(){
-		if(hallSocket == null){
+		// A closed socket of an earlier hall is made anew, so that a new hall address is the one connected.
+		if(hallSocket == null || !hallSocket.IsConnect()){
 			InitHallSocket(hallConfig.ip, hallConfig.port);
 		}
         socket = hallSocket;
@@ -151,7 +152,8 @@ public class CNetClient : Singleton<CNetClient>
 	/// 连接游戏服务器
 	/// </summary>
 	public void ConnectGameServer(){
-		if(gameSocket == null){
+		// A closed socket of an earlier room is made anew, so that a new room's server is the one connected.
+		if(gameSocket == null || !gameSocket.IsConnect()){
 			InitGameSocket(gameConfig.ip, gameConfig.port);
 		}
         socket = gameSocket;
@@ -301,7 +303,8 @@ public class CNetClient : Singleton<CNetClient>
             LoginGameVerifyAccount proto = (LoginGameVerifyAccount)CCommandPool.Instance.GetProto(typeof(LoginGameVerifyAccount));
             proto.accid = accid;
             proto.passwd = passwd;
-            if (!MirebexTool.isDebugPlat()) //调式版使用设备ID，非调试版使用FBID.
+            // Without the social login the account is the device id (init), and no fbid goes.
+            if (!MirebexTool.isDebugPlat() && FBUtils.IsLogin) //调式版使用设备ID，非调试版使用FBID.
             {
                 proto.fbid = UInt64.Parse(account);
             }
@@ -343,7 +346,7 @@ public class CNetClient : Singleton<CNetClient>
             LoginGameVerifyAccount proto = (LoginGameVerifyAccount)CCommandPool.Instance.GetProto(typeof(LoginGameVerifyAccount));
             proto.accid = accid;
             proto.roomid = roomid;
-            if (!MirebexTool.isDebugPlat()) //调式版使用设备ID，非调试版使用FBID.
+            if (!MirebexTool.isDebugPlat() && FBUtils.IsLogin) //调式版使用设备ID，非调试版使用FBID.
             {
                 proto.fbid = UInt64.Parse(account);
                 Debug.Log("登录Game，account=" + account);
@@ -432,47 +435,55 @@ public class CNetClient : Singleton<CNetClient>
 
     public void loginin()
     {
-        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(),
-        (signal) =>
+        // Each of these listeners removes itself when its signal comes, so a later call adds the
+        // only one.
+        Callback<MainNetData.UpdateSingal> onSyn = null;
+        onSyn = (signal) =>
         {
             if (signal == MainNetData.UpdateSingal.ReLogin)
             {
+                Messager.RemoveListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
                 DisconnectServer();
                 init();
                 MirebexButton.isSynToServer = false;
             }
-        });
+        };
+        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
         
         Messager.Broadcast(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.ReLogin);
     }
 
     public void hallin(GameResponseHallInfo proto)
     {
-        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(),
-        (signal) =>
+        Callback<MainNetData.UpdateSingal> onSyn = null;
+        onSyn = (signal) =>
         {
             if (signal == MainNetData.UpdateSingal.CloseGameSocket)
             {
+                Messager.RemoveListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
                 DisconnectServer();
                 HallIn(proto);
             }
-        });
+        };
+        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
 
         Messager.Broadcast(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.CloseGameSocket);
     }
 
     public void gamein(HallResponseGameInfo proto)
     {
-        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(),
-        (signal) =>
+        Callback<MainNetData.UpdateSingal> onSyn = null;
+        onSyn = (signal) =>
         {
             if (signal == MainNetData.UpdateSingal.CloseHallSocket)
             {
+                Messager.RemoveListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
                 LoginModel.changeToGame = true;
                 DisconnectServer();
                 GameIn(proto);
             }
-        });
+        };
+        Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onSyn);
 
         Messager.Broadcast(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.CloseHallSocket);
     }

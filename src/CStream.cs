@@ -140,8 +140,8 @@ public class CStream
     {
         try
         {
-            // This writes 8 bytes. DateTime and the string length prefix depend on this same
-            // layout.
+            // This writes 8 bytes. DateTime depends on this same layout; the string and array
+            // length prefixes are ints.
             byte[] buf = BitConverter.GetBytes(lVal);
             return m_buffer.WriteIn(buf, 0, buf.Length);
         }
@@ -202,6 +202,8 @@ public class CStream
             // bytes.
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(strVal);
             length = bytes.Length;
+            // The 4-byte length prefix that ReadOut(ref string) reads first.
+            WriteIn(ref length);
             m_buffer.WriteIn(bytes, 0, length);
         }
         catch (System.Exception)
@@ -245,6 +247,8 @@ public class CStream
         int len = bufVal.Length;
         try
         {
+            // The 4-byte length prefix that ReadOut(ref byte[]) reads first.
+            WriteIn(ref len);
             m_buffer.WriteIn(bufVal, 0, len);
         }
         catch (System.Exception)

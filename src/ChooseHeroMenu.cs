@@ -33,11 +33,14 @@ public class ChooseHeroMenu:MirebexMenu
 		}
 		private void chooseHeroOK ()
 		{
+				// -1 when no marker is active: no hero is chosen, and the first play stays.
+				int index = getChooseHeroID ();
+				if (index < 0) {
+						return;
+				}
 				// Cleared before the character is created, so later code sees the player as
 				// returning.
 				SingletonT<GameSave>.Instance.IsFirstPlay=false;
-				// Returns -1 when no marker is active, and IDS[-1] then throws.
-				int index = getChooseHeroID ();
 				#region 创建角色
 				// Slot 0 to 3 maps to hero id 1 to 4.
 				int[] IDS = new int[]{1,2,3,4};

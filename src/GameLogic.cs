@@ -168,7 +168,7 @@ public class GameLogic : Singleton<GameLogic>
 
                 LevelLog.Star = Npc.Instance.Star;
 
-                // The progress is set even if it is lower, so replaying an earlier stage lowers
+                // The setter drops a lower value, so replaying an earlier stage keeps
                 // LevelProcess.
                 MainCharacter.Instance.LevelProcess = Singleton<GameLogic>.Instance.LevelLog.LevelData.Id + 1;
 

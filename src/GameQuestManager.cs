@@ -155,7 +155,11 @@ public class GameQuestManager :Singleton<GameQuestManager>
             }
         }
 
-        // Fails if every tag was excluded, because tmpList is empty.
+        // With every tag excluded there is nothing to choose, and the slot stays as it is.
+        if (tmpList.Count == 0)
+        {
+            return;
+        }
         int n2 = UnityEngine.Random.Range(0, tmpList.Count);
         _UpdateQuest(index, tmpList[n2]);
     }
@@ -164,13 +168,14 @@ public class GameQuestManager :Singleton<GameQuestManager>
     {
         List<ObjLogic> tmpObjList = new List<ObjLogic>();
 
-        for (int s = 0; s < QuestKeyArray.Length; s++)
+        // Each object once, and only if it carries none of the current quest tags.
+        for (int i = 0; i < _totalObj.Count; i++)
         {
-            if (!QuestKeyArray[s].Equals(string.Empty))
+            bool flag = true;
+            for (int s = 0; s < QuestKeyArray.Length; s++)
             {
-                for (int i = 0; i < _totalObj.Count; i++)
+                if (!QuestKeyArray[s].Equals(string.Empty))
                 {
-                    bool flag = true;
                     for (int j = 0; j < ((MeiObjData)_totalObj[i].ObjDat).ValueList.Count; j++)
                     {
 
@@ -180,11 +185,11 @@ public class GameQuestManager :Singleton<GameQuestManager>
                             break;
                         }
                     }
-                    if(flag)
-                    {
-                        tmpObjList.Add(_totalObj[i]);
-                    }
                 }
+            }
+            if(flag)
+            {
+                tmpObjList.Add(_totalObj[i]);
             }
         }
         return tmpObjList;

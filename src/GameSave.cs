@@ -149,9 +149,9 @@ public class GameSave : SingletonT<GameSave>
 
         // Labels are relabelled only for an explicit choice; the Default case is handled in
         // GameApp.Start.
-        if (_language != Enum_Language.Default)
+        if (gs._language != Enum_Language.Default)
         {
-            Singleton<MenuManager>.Instance.setAllLabelLanguage(Language);
+            Singleton<MenuManager>.Instance.setAllLabelLanguage(gs.Language);
         }
 
         //设置

@@ -144,8 +144,7 @@ public class GameTest:Singleton<GameTest>
             cmd.stageList.Add(stage3);
         }
 
-        // Sent with the login verify para type rather than a stage sync type.
-        MirebexSend.send<SynStageData>(cmd, MainType.USERCMD_HALL, ParaType.PARA_LOGIN_GAME_VERIFY_ACCOUNT);
+        MirebexSend.send<SynStageData>(cmd, MainType.USERCMD_HALL, ParaType.PARA_HALL_SYN_STAGEDATA);
     }
 
 

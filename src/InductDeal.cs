@@ -158,7 +158,8 @@ public class InductDeal
 		}
 		
 		Data_Induct _quest = InductNpc.Instance.getInduct(id);
-		if(_quest == null)
+		// A step with no content line can't be shown, so it neither starts nor pauses the game.
+		if(_quest == null || _quest.getContentLen() == 0)
 		{
 			CurTalkState = INDUCTSTATE.NONE;
 			return ;
@@ -182,11 +183,11 @@ public class InductDeal
 			CurTalkState = INDUCTSTATE.DONE;
 			
 			// CurTalkState was set to DONE just above, so this case always runs and returns before
-			// the content lookup below.
+			// the content lookup below: a talk ends here, a click step waits for its click.
 			switch(CurTalkState)
 			{
 			case INDUCTSTATE.DONE:
-				_finishQuest(_curTalkQuest);
+				_catchNewQuest(_curTalkQuest);
 				return ;
 			}
 		}
@@ -278,10 +279,10 @@ public class InductDeal
 			return false;
 
         // Reusing the activation path means the next step is skipped when it is already done or
-        // unknown.
+        // unknown; only a step that started counts as active.
         _callbackActiveNpc(quest.inductData.nextInduct);
 
-		return true;
+		return CurTalkState == INDUCTSTATE.START;
 	}
 
 	//完成后，重置数据，准备下一次使用

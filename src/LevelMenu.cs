@@ -445,7 +445,7 @@ public class LevelMenu : MirebexMenu {
 								lButton_l [i].change (true);
 						else
 								lButton_l [i].change (false);
-						lButton_l [process].circle.show (false);
+						lButton_l [i].circle.show (false);
 				}
 				// Only the current level keeps its circle.
 				lButton_l [process].circle.show (true);
@@ -513,7 +513,11 @@ public class LevelMenu : MirebexMenu {
 	{
 		// Pinch is read from the first two touches only.
 		if (Input.touchCount > 1) {
-		
+			// A new pinch starts from where its fingers land, not where the last one ended.
+			if (Input.GetTouch (0).phase == TouchPhase.Began || Input.GetTouch (1).phase == TouchPhase.Began) {
+				oldPosition1 = Input.GetTouch (0).position;
+				oldPosition2 = Input.GetTouch (1).position;
+			}
 			if (Input.GetTouch (0).phase == TouchPhase.Moved || Input.GetTouch (1).phase == TouchPhase.Moved) {
 				Vector2 nP1 = Input.GetTouch (0).position;
 				Vector2 nP2 = Input.GetTouch (1).position;
@@ -535,8 +539,9 @@ public class LevelMenu : MirebexMenu {
 						}
 					}
 				}
-				// Stored as the start of the snap-back once the fingers lift.
+				// Stored as the start of the snap-back once the fingers lift, which then starts over.
 				Size = myCamera.orthographicSize;
+				DeltaTime = 0;
 			
 				dCamera.scale = new Vector2 (Size, Size);
 				oldPosition1 = nP1;
@@ -550,8 +555,8 @@ public class LevelMenu : MirebexMenu {
 				DeltaTime += Time.deltaTime / TimeLive;
 				myCamera.orthographicSize = Mathf.Lerp (Size, yMaxLimit, DeltaTime);
 				Debug.Log (myCamera.orthographicSize);
-				// DeltaTime resets only once the exact limit is hit, which Lerp gives when
-				// DeltaTime reaches 1.
+				// DeltaTime resets once the exact limit is hit, which Lerp gives when DeltaTime
+				// reaches 1, or when a pinch moves again.
 				if (myCamera.orthographicSize == yMaxLimit) {
 					DeltaTime = 0;
 				}

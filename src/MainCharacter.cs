@@ -230,9 +230,7 @@ public class MainCharacter : Character
     public void synStageDataToServer(long score,int star)
     {
         UnityEngine.Debug.Log("开始同步关卡数据");
-        // The pending list is emptied on every call, so at most this one stage is ever sent. A
-        // score of 0 sends nothing.
-        ReadyStageSendList.Clear();
+        // Stages still pending from earlier calls go with this one. A score of 0 sends nothing.
         if(score == 0)
         {
             return;
@@ -246,8 +244,8 @@ public class MainCharacter : Character
         sd.lastStageStar = star;
         ReadyStageSendList.Add(sd.nextStageID, sd);
 
-        // When not connected or not logged in, the entry stays pending only until the next call
-        // clears it.
+        // When not connected or not logged in, the entry stays pending until a call that can
+        // send.
         if (Singleton<CNetClient>.Instance.isConnected())
         {
             if(FBUtils.IsLogin || MirebexTool.isDebugPlat())
@@ -267,7 +265,7 @@ public class MainCharacter : Character
 	                UnityEngine.Debug.Log("添加关卡 id=" + newStage.lastStageID);
 	            }
 				ReadyStageSendList.Clear();
-	            MirebexSend.send<SynStageData>(p, MainType.USERCMD_HALL, ParaType.PARA_LOGIN_GAME_VERIFY_ACCOUNT);
+	            MirebexSend.send<SynStageData>(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_SYN_STAGEDATA);
 	            UnityEngine.Debug.Log("结束同步关卡数据");
 			}
         }
@@ -381,6 +379,12 @@ public class MainCharacter : Character
     }
     private void CallbackUpdateLevelPanelToServer(LevelLogic ls)
     {
+        // A character replaced by another (an offline one after the login) still listens; its
+        // pending stages are not the current account's.
+        if (Instance != this)
+        {
+            return;
+        }
         synStageDataToServer(ls.Score, ls.Star);
     }
 

@@ -273,6 +273,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
         sTotalObjList.Clear();
         AllTotalObjList.Clear();
         _lastMaxObj = null;
+        mostObjX = 0;
         maxW = 0;
         lastyy = 0;
         indexLie = 0;
@@ -433,16 +434,17 @@ public class MeiObjManager : Singleton<MeiObjManager>
         {
             yy = yy - mObj.OH / 2 - lastyy /2;
             // A wider item widens the column, so earlier items of the column are re-centred on the
-            // new x, which is based on the previous column's widest item.
+            // new x, which is based on the previous column's widest item, or on the left anchor for
+            // the first column.
             if (maxW < mObj.OW)
             {
                 maxW = mObj.OW;
 
                 for (int i = 0; i < _lastColumnList.Count;i++ )
                 {
-                    if (_lastMaxObj != null)
+                    if (_lastMaxObj != null || indexLie == 0)
                     {
-                        xx = _lastMaxObj.ObjUI.transform.localPosition.x + _lastMaxObj.OW / 2 + maxW / 2;
+                        xx = (_lastMaxObj != null ? _lastMaxObj.ObjUI.transform.localPosition.x + _lastMaxObj.OW / 2 : GetLeft2Pos().x) + maxW / 2;
                         _lastColumnList[i].Rx = xx;
                         xx2 = UnityEngine.Random.Range(xx - mObj.MaxW / 2 + mObj.OW / 2, xx + mObj.MaxW / 2 - mObj.OW / 2);
                         _lastColumnList[i].ObjUI.transform.localPosition = new Vector3(xx, _lastColumnList[i].ObjUI.transform.localPosition.y, 0);
@@ -648,14 +650,14 @@ public class MeiObjManager : Singleton<MeiObjManager>
 
     private void CreateOneMeiObj(float x, float y, float w, float h)
     {
-        // Gap fillers count toward the same _maxObjNum limit as the main items.
+        // No filler once _maxObjNum main items are placed. A filler takes no slot number of the
+        // main items, so no special item's slot is skipped.
         if (coutItem < _maxObjNum)
         {
             ObjLogic mObj = GetMeiObjBySize(w, h);
 
             if (mObj != null)
             {
-                coutItem++;
                 // Moves the bottom mark from the last item to the filler placed below it.
                 _lastObj.IsDi = false;
                 mObj.IsDi = true;

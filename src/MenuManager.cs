@@ -250,7 +250,10 @@ public class MenuManager
             return null;
         }
 
-        MirebexControl temp = controlDic.FindOne(enum_Menu).FindOne(typeof(T)).FindOne(_name);
+        // Null also when the menu registered no control, or none of exactly the type T.
+        MultiDictionary<Type, MultiDictionary<string, MirebexControl>> typeDic = controlDic.FindOne(enum_Menu);
+        MultiDictionary<string, MirebexControl> nameDic = typeDic == null ? null : typeDic.FindOne(typeof(T));
+        MirebexControl temp = nameDic == null ? null : nameDic.FindOne(_name);
         if (temp)
         {
             return temp.GetComponent<T>();

@@ -130,8 +130,7 @@ public class MessageManager : Singleton<MessageManager>
             {
                 string str = Json.jsonEncode(obj);
                 Debug.Log(str);
-                // If the id is already in the map as 0 from _acceptRequest, this Add may clash
-                // with that entry.
+                // Replaces the 0 that _acceptRequest put under the id.
                 MainCharacter.Instance.RequestDoneMap.Add(id, 1);
                 Debug.Log("_deleteFBRequestData: id=" + id + " ok");
             }
@@ -357,12 +356,19 @@ public class MessageManager : Singleton<MessageManager>
             }
             else
             {
+                // Marked done and deleted once the answer has gone out; a failed answer stays listed.
                 FBUtils.requestTo(data.message, data.objid.ToString(), "response", data.fromuid, (error,obj) => {
                 if(error != null)
                 {
                 Debug.Log("回复请求失败:" + error);
                 }
+                else
+                {
+                MainCharacter.Instance.RequestDoneMap.Add(id, 0);
+                _deleteFBRequestData(data.requestid);
+                }
                 });
+                return;
             }
             //删除请求
             MainCharacter.Instance.RequestDoneMap.Add(id, 0);

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Event bus keyed by the event's name (MainEType.X.ToString()). An event keeps every listener added
-/// to it; a broadcast with no listener does nothing. A broadcast calls the listeners present when it
-/// starts, so a listener may add listeners or broadcast again.
+/// to it until it is removed; a broadcast with no listener does nothing. A broadcast calls the
+/// listeners present when it starts, so a listener may add or remove listeners or broadcast again.
 /// </summary>
 public static class Messager
 {
@@ -45,6 +45,15 @@ public static class Messager
     public static void AddListener<T, U, V>(string eventType, Callback<T, U, V> handler)
     {
         add(eventType, handler);
+    }
+
+    public static void RemoveListener<T>(string eventType, Callback<T> handler)
+    {
+        List<Delegate> list;
+        if (_events.TryGetValue(eventType, out list))
+        {
+            list.Remove(handler);
+        }
     }
 
     public static void Broadcast(string eventType)

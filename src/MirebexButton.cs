@@ -403,10 +403,13 @@ public class MirebexButton : MirebexControl
 
                 xxxxxx = (object o) =>
                 {
-                    Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), delegate(MainNetData.UpdateSingal signal)
+                    Callback<MainNetData.UpdateSingal> onLogout = null;
+                    onLogout = delegate(MainNetData.UpdateSingal signal)
                     {
                         if (signal == MainNetData.UpdateSingal.FBLogout)
                         {
+                            // Once per confirm: a later logout adds its own.
+                            Messager.RemoveListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onLogout);
                             // The order matters: the save and disconnect happen before the
                             // Facebook logout and before MainCharacter.Instance is nulled, so
                             // nothing later reads the old player.
@@ -421,7 +424,8 @@ public class MirebexButton : MirebexControl
                             Messager.Broadcast<string>(MainEType.SetHead.ToString(), string.Empty);
                             Messager.Broadcast<LoginType, string>(MainEType.LoginModel.ToString(), LoginType.FBDisConnect, string.Empty);
                         }
-                    });
+                    };
+                    Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onLogout);
                     Messager.Broadcast<MainNetData.UpdateSingal>(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.FBLogout);
                 };
                 dicDelegate xxxxxxx = (object o) =>

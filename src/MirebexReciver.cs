@@ -19,7 +19,8 @@ public static class MirebexReciver
         {
             UnityEngine.Debug.Log(string.Format("收到消息 cmd={0}, para={1}", mainCmd, paraCmd));
         }
-        // This pulls a command object from the pool. parseHall returns it with parseOver.
+        // This pulls a command object from the pool. parseHall returns it with parseOver, and the
+        // other kinds return it after the switch.
         CProtoCommand rev = parseBase(paraCmd, cmd);
         switch (mainCmd)
         {
@@ -39,6 +40,10 @@ public static class MirebexReciver
                 break;
             default:
                 break;
+        }
+        if (mainCmd != (byte)ProtoCmd.MainType.USERCMD_HALL)
+        {
+            parseOver(rev);
         }
     }
 

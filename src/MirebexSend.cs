@@ -21,7 +21,7 @@ public static class MirebexSend
         ProtoCmd.WantMatching send = (ProtoCmd.WantMatching)CCommandPool.Instance.GetProto(typeof(ProtoCmd.WantMatching));
         send.accid = accid;
         send.mode = mode;
-        send<ProtoCmd.WantMatching>(send, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_LOGIN_RESPONSE_HALLINFO);
+        send<ProtoCmd.WantMatching>(send, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_WANT_MATCHING);
     }
 
     public static void QuitMatching(ulong accid)

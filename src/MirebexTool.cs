@@ -129,7 +129,7 @@ public static class MirebexTool {
     }
     public static List<int> range(int min, int max, int n) {
         List<int> list = new List<int>();
-        int nn = n > max ? max : n;
+        int nn = n;
         // Values are distinct, so at most max - min + 1 of them exist; each pick is retried until
         // it is unseen.
         if(nn > max - min + 1)

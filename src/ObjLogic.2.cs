@@ -76,8 +76,9 @@ public class ObjSkill
 				{
 					Fisheye fe = UICamera.currentCamera.gameObject.AddComponent<Fisheye>();
 					fe.fishEyeShader = Shader.Find ("Hidden/FisheyeShader"); 
-					Suo = 0;
 				}
+				// Every live instance drives the shared effect, so a later one never writes 0 to it.
+				Suo = 0;
 			break; 
 			case SkillKind.GrayscaleEffect:
 				if(skill.objSkillList.Count == 0)
@@ -99,17 +100,17 @@ public class ObjSkill
 					TwirlEffect fe = UICamera.currentCamera.gameObject.AddComponent<TwirlEffect>();
 					fe.shader = Shader.Find ("Hidden/Twirt Effect Shader"); 
 					fe.radius = new Vector2(0.3f,0.3f);
-					Suo = 0;
 					fe.center = new Vector2(0.5f,0.5f);
 				}
+				Suo = 0;
 			break;
 			case SkillKind.Vignetting:
 				if(skill.objSkillList.Count == 0)
 				{
 					Vignetting vig = UICamera.currentCamera.gameObject.GetComponent<Vignetting>();
 					vig.enabled = true;
-					Suo = 0;
 				}
+				Suo = 0;
 			break;
         }
     }

@@ -90,9 +90,10 @@ public class PropLogic
         {
             return false;
         }
-        // The cooldown is checked only for Passive skills. For cd 5, 5000 ms must pass since the
-        // last use.
-        if ( SkillData.SkillOpMode == SkillOpMode.Passive)
+        // The cooldown is checked for Passive and State skills, the two that oneSecUpdate shows it
+        // for. For cd 5, 5000 ms must pass since the last use.
+        if ( SkillData.SkillOpMode == SkillOpMode.Passive
+            || SkillData.SkillOpMode == SkillOpMode.State)
         {
             int cd = (int)MainCharacter.Instance.talentFix(this, TalentFixType.CD);
             if (GameApp.CurrentTime.Msecs - _lastUseTime < (ulong)(cd * 1000L))

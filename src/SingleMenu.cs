@@ -279,6 +279,8 @@ public class SingleMenu : MirebexMenu
     /// </summary>
     private void pve()
     {
+        // Only this run's picks are granted.
+        _lvSkillItemList.Clear();
         for (int i = 0; i < heartList.Count; i++)
         {
             if (heartList[i].isChecked)
@@ -298,7 +300,6 @@ public class SingleMenu : MirebexMenu
 
     private void addLevelSkills(int index)
     {
-        // The list is never cleared here, so picks from earlier runs remain and are granted again.
         _lvSkillItemList.Add(GameLogic.Instance.LevelLog.LevelData.LevelSkills[index]);
     }
     private void initLevelSkill()

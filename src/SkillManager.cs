@@ -187,10 +187,12 @@ public class SkillManager : Manager<int,Skill>
         if (s == null)
         {
             Debug.Log("s==null");
+            return;
         }
         else if (s.Data==null)
         {
             Debug.Log("s.Data==null");
+            return;
         }
 
         switch (s.Data.SkillOpMode)

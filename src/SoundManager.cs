@@ -82,6 +82,8 @@ public class SoundManager : Singleton<SoundManager>
         }
         if (source.clip != null)
         {
+            // Playing again, so a second call finds it playing and does nothing.
+            nameAcBG = source.clip.name;
             source.loop = loop;
             source.Play();
         }

@@ -85,7 +85,11 @@ public class StageScoreManager : Singleton<StageScoreManager>
                     {
                         StageScoreUI clone = MirebexTool.Clone<StageScoreUI>(normalUI);
                         clone.update(stage);
-                        // A duplicate uid in one response adds a second row under the same key.
+                        // A duplicate uid in one response keeps its last row; the earlier one goes.
+                        if (uiMap.ContainsKey(stage.uid))
+                        {
+                            GameObject.Destroy(uiMap.FindOne(stage.uid).gameObject);
+                        }
                         uiMap.Add(stage.uid, clone);
 
                         Debug.Log("排行榜 uid=" + stage.uid + ",rank=" + stage.rank);

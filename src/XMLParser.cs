@@ -201,7 +201,8 @@ public class XMLParser
         XmlElement xmlele = (XmlElement)node;
         string att = xmlele.GetAttribute(propName);
 
-        if (att.LastIndexOf('.') == -1)
+        // An absent attribute reads as an empty string and gives 0.
+        if (att.Length > 0 && att.LastIndexOf('.') == -1)
         {
             return int.Parse(att);
         }
@@ -224,7 +225,12 @@ public class XMLParser
 
         XmlElement xmlele = (XmlElement)node;
         string att = xmlele.GetAttribute(propName);
+        if (att.Length == 0)
+        {
+            return 0.0f;
+        }
 
-        return float.Parse(att);
+        // The file's decimal point is a dot, whatever the device's locale.
+        return float.Parse(att, System.Globalization.CultureInfo.InvariantCulture);
     }    
 }

@@ -25,6 +25,7 @@ public class CoreTests
         Assert.All(picks, p => Assert.InRange(p, 0, 9));
         // More values asked for than exist: each value once.
         Assert.Equal(3, MirebexTool.range(1, 3, 10).Count);
+        Assert.Equal(10, MirebexTool.range(0, 9, 20).Count);
     }
 
     [Fact]
@@ -67,12 +68,18 @@ public class CoreTests
         s.WriteIn(1.5f);
         s.WriteIn(true);
         s.WriteIn((byte)9);
-        Assert.Equal(14, s.Length);
+        s.WriteIn("é1");
+        s.WriteIn(new byte[] { 4, 5 });
+        s.WriteIn(6);
+        Assert.Equal(31, s.Length);
         Assert.Equal(7, s.ReadInt());
         Assert.Equal(3000000000u, s.ReadUInt());
         Assert.Equal(1.5f, s.ReadSingle());
         Assert.True(s.ReadBool());
         Assert.Equal((byte)9, s.ReadByte());
+        Assert.Equal("é1", s.ReadString());
+        Assert.Equal(new byte[] { 4, 5 }, s.ReadBytes());
+        Assert.Equal(6, s.ReadInt());
         // Nothing left: a read fails and leaves the default.
         Assert.Equal(0, s.ReadInt());
     }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -126,6 +128,25 @@ public class DataTests
         Assert.True(back.RequestDoneMap.ContainsKey("req1"));
         Assert.NotNull(back.skillM.getEntry(Configur.getProp(2).SkillID));
         Assert.NotNull(back.skillM.getEntry(201));
+    }
+
+    [Fact]
+    public void XmlNumbersReadWithADotDecimalAndZeroWhenAbsent()
+    {
+        XMLParser xml = new XMLParser();
+        xml.initXMLData("<level id=\"3\" time=\"1.5\"/>");
+        XmlNode node = xml.getRootNode("level");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");     // a decimal comma
+        try
+        {
+            Assert.Equal((3, 1.5f), (xml.getNodePropInt(node, "id"), xml.getNodePropFloat(node, "time")));
+            Assert.Equal((0, 0f), (xml.getNodePropInt(node, "star"), xml.getNodePropFloat(node, "speed")));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

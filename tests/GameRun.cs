@@ -130,6 +130,15 @@ public static class GameRun
         return screen;
     }
 
+    /// <summary>
+    /// How many listeners the event has.
+    /// </summary>
+    public static int Listeners(MainEType e)
+    {
+        IDictionary events = (IDictionary)typeof(Messager).GetField("_events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        return events.Contains(e.ToString()) ? ((IList)events[e.ToString()]).Count : 0;
+    }
+
     public static bool Shown<T>() where T : MirebexMenu
     {
         return Singleton<MenuManager>.Instance.getMenu<T>().gameObject.activeInHierarchy;

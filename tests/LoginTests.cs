@@ -1,6 +1,7 @@
 extern alias server;
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -79,6 +80,46 @@ public class LoginTests
             AssertStarterAward();
             Assert.Equal(1, MainCharacter.Instance.CurHeroID);
             Assert.Equal(CNetClient.accid, MainCharacter.Instance.UlongID);
+        }
+        finally
+        {
+            GameServer.Stop();
+            FacebookStandIn.Reset();
+        }
+    }
+
+    [Fact]
+    public void EachFacebookLogoutGoesBackToTheLocalPlayerOnce()
+    {
+        Environment.SetEnvironmentVariable("GAME_LOGIN_HOST", "127.0.0.1");
+        GameServer.Start();
+        try
+        {
+            GameRun.Start();
+            GameRun.Type("click 开始游戏");
+            foreach (string step in new[] { "选人OK", "QuestMenu", "QuestMenu", "FB登陆", "选人OK", "QuestMenu", "QuestMenu" })
+            {
+                GameRun.Until(() => Program.Find(step) != null);
+                GameRun.Type("click " + step);
+            }
+            int listeners = GameRun.Listeners(MainEType.DataSynComplete);
+            for (int i = 0; i < 2; i++)
+            {
+                GameRun.Type("click 设置");
+                GameRun.Type("click FB登出");
+                string log = GameRun.Logged(() =>
+                {
+                    GameRun.Type("click 确定");
+                    GameRun.Until(() => !FBUtils.IsLogin, 8);
+                    Host.Run(0.5f);
+                });
+                // The local player, loaded once; the online one comes back with the next login.
+                Assert.Single(Regex.Matches(log, "loadMainChar"));
+                Assert.Equal(listeners, GameRun.Listeners(MainEType.DataSynComplete));
+                Assert.Contains("[SingleMenu] 血量 hp=\"5\" hpTime=\"充满\" FB登陆", GameRun.Type("screen"));
+                GameRun.Type("click FB登陆");
+                Assert.True(GameRun.Until(() => FBUtils.IsLogin && GameRun.Shown<SingleMenu>() && !GameRun.Shown<MumMenu>()));
+            }
         }
         finally
         {

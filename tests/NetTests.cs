@@ -74,6 +74,17 @@ public class NetTests
     }
 
     [Fact]
+    public void TheDeviceAccountWithoutTheSocialLoginReachesTheHall()
+    {
+        // The account init() gives when the player is not logged in: the device id.
+        FBUtils.IsLogin = false;
+        Login(SystemInfo.deviceUniqueIdentifier, () => Singleton<MainNetData>.Instance.NetData != null);
+
+        Assert.Equal(CSocketType.SOCKET_HALL, CNetClient.socketType);
+        Assert.True(CNetClient.hallSocket.IsConnect());
+    }
+
+    [Fact]
     public void WrongVersionEndsInLoginError()
     {
         GameServer.Version = "9.9.9";

@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -202,5 +205,83 @@ public class PlayTests
         Assert.Equal(new[] { 10 }, deltas);
         Assert.Equal(1, Singleton<ScoreManager>.Instance.Clock);
         Assert.InRange(clock.cd.GetComponent<UISlider>().sliderValue, 0.5f, 1f);
+
+        // Out and in again with the box still ticked: one booster more, not the last run's again.
+        int booster = Singleton<GameLogic>.Instance.LevelLog.LevelData.LevelSkills[0];
+        GameRun.Type("click 暂停");
+        GameRun.Type("click 退出关卡");
+        GameRun.Type("click 失败X");
+        int count = MainCharacter.Instance.itemM.getEntry(booster).Count;
+        StartLevel("关卡1");
+        Assert.Equal(count + 1, MainCharacter.Instance.itemM.getEntry(booster).Count);
+    }
+
+    [Fact]
+    public void TheFieldHasEveryPlannedSpecialItemRightOfTheAnchorAndItsOwnExtent()
+    {
+        Begin();
+        StartLevel("关卡1");
+        MeiObjManager field = Singleton<MeiObjManager>.Instance;
+        MethodInfo plan = typeof(MeiObjManager).GetMethod("getRandXList", BindingFlags.Instance | BindingFlags.NonPublic);
+        float first = 0;
+        for (int seed = 1; seed <= 6; seed++)
+        {
+            UnityEngine.Random.seed = seed;
+            int planned = ((IList)plan.Invoke(field, new object[] { 100 })).Count;
+            UnityEngine.Random.seed = seed;
+            field.Reset();
+            Assert.Equal(planned, field.sTotalObjList.Count);
+            Assert.All(field.AllTotalObjList, o => Assert.True(o.ObjUI.transform.localPosition.x - o.OW / 2 > field.GetLeft2Pos().x - 0.01f));
+            first = seed == 1 ? field.mostObjX : first;
+        }
+        // The same field again: the extent is its own, not the widest before it.
+        UnityEngine.Random.seed = 1;
+        field.Reset();
+        Assert.Equal(first, field.mostObjX);
+    }
+
+    [Fact]
+    public void QuestsAndSkillsKeepToWhatTheFieldAndTheDataHold()
+    {
+        Begin();
+        StartLevel("关卡1");
+        GameQuestManager quests = Singleton<GameQuestManager>.Instance;
+        List<ObjLogic> field = Singleton<MeiObjManager>.Instance.TotalObjList;
+        Assert.True(Array.FindAll(quests.QuestKeyArray, k => k != "").Length > 1);
+
+        // The objects free of every quest tag, each once: what a boss's item change may take.
+        List<ObjLogic> free = field.FindAll(o => !((MeiObjData)o.ObjDat).ValueList.Exists(t => Array.IndexOf(quests.QuestKeyArray, t) >= 0));
+        Assert.Equal(free, quests.getWithQuestMeiObj(field));
+
+        // No tag left to ask for: the slot stays as it is.
+        quests.Reset();
+        quests.RandQuest(field, 0);
+        Assert.Equal("", quests.QuestKeyArray[0]);
+
+        // A skill the data lacks is not made.
+        Assert.Null(MainCharacter.Instance.skillM.getSkill(999, 1, MainCharacter.Instance));
+    }
+
+    [Fact]
+    public void StagesWonOfflineWaitTogetherToBeSent()
+    {
+        Begin();
+        foreach (string level in new[] { "关卡1", "关卡2" })
+        {
+            StartLevel(level);
+            while (GameRun.Shown<QuestMenu>())
+            {
+                GameRun.Type("click QuestMenu");
+            }
+            for (int i = 0; i < 40 && GameRun.Shown<GameMenu>(); i++)
+            {
+                GameRun.Type("click " + FieldItem(true).ObjUI.name);
+            }
+            GameRun.Type("wait 1");
+            GameRun.Type("click 过关X");
+            GameRun.Type("wait 3");
+        }
+
+        Assert.Equal(new List<int> { 2, 3 }, MainCharacter.Instance.ReadyStageSendList.KeyList);
     }
 }

@@ -150,7 +150,12 @@ public class PvpTests
             GameServer.Param.questcount = 3;
             LogIn(true);
             Other other = otherOf(200);
+            int listeners = GameRun.Listeners(MainEType.DataSynComplete);
+            // A closed socket of an earlier room, elsewhere: the new room's address is the one connected.
+            CNetClient.gameSocket = new CSocketConnector(CSocketType.SOCKET_GAME, GameServer.Host, 1);
             Race(other);
+            // The same for the hall the round ends in.
+            CNetClient.hallSocket = new CSocketConnector(CSocketType.SOCKET_HALL, GameServer.Host, 1);
             Assert.Equal(CSocketType.SOCKET_GAME, CNetClient.socketType);
             Assert.True(GameRun.Shown<PVPMenu>() && GameRun.Shown<GameMenu>());
             Assert.Equal(("0/3", "0/3"), (Head<PVPMenu>(0).nameLabel.getTxt(), Head<PVPMenu>(1).nameLabel.getTxt()));
@@ -178,9 +183,11 @@ public class PvpTests
             Assert.Equal("Player   $30", Head<PKScoreMenu>(1).nameLabel.getTxt());
             Assert.Equal(gold + 3 + 30, MainCharacter.Instance.Gold);     // 1 a find, 30 for second place
 
-            // The hall address takes the client back to the hall; "结算返回" logs in again, and the
-            // server's record has the round's gold (synced over the game socket).
+            // The hall address takes the client back to the hall, not to the closed one of earlier;
+            // "结算返回" logs in again, and the server's record has the round's gold (synced over the
+            // game socket).
             Until(() => CNetClient.socketType == CSocketType.SOCKET_HALL && CNetClient.hallSocket.IsConnect());
+            Assert.Equal(listeners, GameRun.Listeners(MainEType.DataSynComplete));
             BinaryFile record = Singleton<MainNetData>.Instance.NetData;
             GameRun.Type("click 结算返回");
             Assert.True(GameRun.Shown<SingleMenu>());
@@ -195,11 +202,13 @@ public class PvpTests
         Online(otherOf =>
         {
             LogIn(true);
+            int listeners = GameRun.Listeners(MainEType.DataSynComplete);
             Race(otherOf(200));
             GameRun.Type("click 暂停");
             GameRun.Type("click 退出关卡");
 
             Until(() => GameRun.Shown<SingleMenu>());
+            Assert.Equal(listeners, GameRun.Listeners(MainEType.DataSynComplete));
             Assert.False(GameRun.Shown<GameMenu>());
             Assert.Equal(CSocketType.SOCKET_HALL, CNetClient.socketType);
         });

@@ -17,6 +17,8 @@ public class StartTests
         Assert.False(GameRun.Shown<ChooseHeroMenu>() || GameRun.Shown<SetMenu>() || GameRun.Shown<TipMenu>() || GameRun.Shown<MumMenu>() || GameRun.Shown<QuestMenu>());
         Assert.False(Singleton<GlobalController>.Instance.root2.gameObject.activeSelf);
         Assert.Contains("bg_common", AudioSource.played);
+        // A menu with no control of that type: no control.
+        Assert.Null(Singleton<MenuManager>.Instance.getControl<ShopUI>(typeof(StartMenu), "开始游戏"));
     }
 
     [Fact]
@@ -46,6 +48,24 @@ public class StartTests
 
         GameRun.Type("click QuestMenu");
         Assert.Equal("点击关卡按钮开始挑战", talk.getTxt());
+        GameRun.Type("click QuestMenu");
+
+        Assert.False(GameRun.Shown<QuestMenu>());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(MainCharacter.Instance.InductDoneMap.ContainsKey(1));
+    }
+
+    [Fact]
+    public void ATalkWhoseNextStepIsDoneEndsAndResumes()
+    {
+        GameRun.Start();
+        GameRun.Type("click 开始游戏");
+        // Step 1 names step 2 as its next, and step 2 is done already.
+        InductNpc.Instance.getInduct(1).inductData.nextInduct = 2;
+        GameRun.Type("click 选人OK");
+        MainCharacter.Instance.InductDoneMap.Add(2, 0);
+
+        GameRun.Type("click QuestMenu");
         GameRun.Type("click QuestMenu");
 
         Assert.False(GameRun.Shown<QuestMenu>());

@@ -279,7 +279,7 @@ namespace GameServer
                 case (byte)ParaType.PARA_HALL_REQUEST_SHOPDATA:
                     Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_SHOPDATA, Shop());
                     break;
-                case (byte)ParaType.PARA_HALL_SYN_STAGEDATA:    // sent as PARA_LOGIN_GAME_VERIFY_ACCOUNT
+                case (byte)ParaType.PARA_HALL_SYN_STAGEDATA:
                     foreach (SynStageData.StageData s in Get<SynStageData>(cmd).stageList)
                     {
                         SynStageData.StageData old;
@@ -334,7 +334,7 @@ namespace GameServer
                     }
                     Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_SELECTED_STAGE, ranking);
                     break;
-                case (byte)ParaType.PARA_HALL_WANT_MATCHING:    // sent as PARA_LOGIN_RESPONSE_HALLINFO
+                case (byte)ParaType.PARA_HALL_WANT_MATCHING:
                     uint mode = Math.Clamp(Get<WantMatching>(cmd).mode, 1u, 4u);
                     Unwait(p);
                     if (!s_waiting.ContainsKey(mode))
