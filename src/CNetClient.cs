@@ -127,10 +127,8 @@ public class CNetClient : Singleton<CNetClient>
 	/// 连接大厅服务器
 	/// </summary>
 	public void ConnectHallServer(){
-		// A closed socket of an earlier hall is made anew, so that a new hall address is the one connected.
-		if(hallSocket == null || !hallSocket.IsConnect()){
-			InitHallSocket(hallConfig.ip, hallConfig.port);
-		}
+		// Init makes a closed socket of an earlier hall anew, so that a new hall address is the one connected.
+		InitHallSocket(hallConfig.ip, hallConfig.port);
         socket = hallSocket;
         socketType = CSocketType.SOCKET_HALL;
         hallSocket.CEvent = _HallReciveHander;
@@ -152,10 +150,8 @@ public class CNetClient : Singleton<CNetClient>
 	/// 连接游戏服务器
 	/// </summary>
 	public void ConnectGameServer(){
-		// A closed socket of an earlier room is made anew, so that a new room's server is the one connected.
-		if(gameSocket == null || !gameSocket.IsConnect()){
-			InitGameSocket(gameConfig.ip, gameConfig.port);
-		}
+		// Init makes a closed socket of an earlier room anew, so that a new room's server is the one connected.
+		InitGameSocket(gameConfig.ip, gameConfig.port);
         socket = gameSocket;
         socketType = CSocketType.SOCKET_GAME;
         gameSocket.CEvent = _GameReciveHander;
