@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HeadHuntingNetwork;
 using ProtoCmd;
 
 public class GameApp : Singleton<GameApp>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoCmd;
-using TEngine;
-using UniqueNet;
-using DG.Tweening;
 /// <summary>
 /// 分数界面
 /// </summary>

@@ -1,10 +1,7 @@
 using UnityEngine;
-using TEngine;
-using UniqueNet;
 using System.Collections.Generic;
 using ProtoCmd;
 using System.Security.Cryptography;
-using Logger = TEngine.Logger;
 
 /// <summary>
 /// 匹配界面

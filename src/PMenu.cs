@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoCmd;
-using TEngine;
 using System;
-using DG.Tweening;
 
 /// <summary>
 /// pvp和pve界面的公共方法和数据

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoCmd;
-using TEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Boss-fight screen. A hit runs CallbackBossHp, then killBoss, then BossHp, and finally either the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoCmd;
-using TEngine;
-using DG.Tweening;
 
 public class PVPMenu : PMenu
 {

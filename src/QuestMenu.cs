@@ -1,6 +1,5 @@
 using ProtoCmd;
 using UnityEngine;
-using TEngine;
 
 /// <summary>
 /// 任务界面

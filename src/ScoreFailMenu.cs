@@ -1,8 +1,6 @@
 using ProtoCmd;
 using System.IO.IsolatedStorage;
 using UnityEngine;
-using TEngine;
-using UniqueNet;
 /// <summary>
 /// 战斗失败界面
 /// </summary>
