@@ -1,10 +1,8 @@
 namespace ProtoCmd
 {
     /// <summary>
-    /// Command group, sent as the frame's mainCmd byte. LOGIN 2, HALL 3 and GAME 4 are the numbers
-    /// CNetClient's handlers test. PREPARE and GM only need numbers of their own: CNetClient passes
-    /// MirebexReciver.parse nothing but 3 (hall) and 4 (game), and equal case labels would not
-    /// compile, so neither can arrive; they take 1 and 5, the free numbers next to the others.
+    /// Command group, sent as the frame's mainCmd byte. CNetClient passes MirebexReciver.parse only
+    /// HALL and GAME frames, so PREPARE and GM never arrive there.
     /// </summary>
     [global::ProtoBuf.ProtoContractAttribute(Name=@"MainType")]
     public enum MainType
