@@ -214,9 +214,9 @@ public class CNetClient : Singleton<CNetClient>
     {
         if (eType == CEventType.ReceiveMessage) //收到消息
         {            
-            if (mainCmd == 2)
+            if (mainCmd == (byte)MainType.USERCMD_LOGIN)
             {
-                if (paraCmd == 4)//登陆结果
+                if (paraCmd == (byte)ParaType.PARA_LOGIN_RESPONSE_HALLINFO)//登陆结果
                 {
 					CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
 					protoCmd.ReadFromBytes(cmd.stream.Buffer);
@@ -229,7 +229,7 @@ public class CNetClient : Singleton<CNetClient>
                     DisconnectServer();
                     HallIn();
                 }
-                else if (paraCmd == 3)//登陆错误
+                else if (paraCmd == (byte)ParaType.PARA_LOGIN_ERROR)//登陆错误
                 {
                     CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
                     protoCmd.ReadFromBytes(cmd.stream.Buffer);
@@ -243,8 +243,8 @@ public class CNetClient : Singleton<CNetClient>
         else if (eType == CEventType.Connect)
         {
             CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
-            protoCmd.mainCmd = 2;
-            protoCmd.paraCmd = 1;
+            protoCmd.mainCmd = (byte)MainType.USERCMD_LOGIN;
+            protoCmd.paraCmd = (byte)ParaType.PARA_LOGIN_VERIFY_VERSION;
             LoginVerifyVersion proto = (LoginVerifyVersion)CCommandPool.Instance.GetProto(typeof(LoginVerifyVersion));
             proto.version = "0.1.1";
             protoCmd.data = CProtoCommand.ProtobufSerialize<LoginVerifyVersion>(proto);
@@ -257,8 +257,8 @@ public class CNetClient : Singleton<CNetClient>
 			CCommandPool.Instance.PushMessage(protoCmd);
 			
             protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
-            protoCmd.mainCmd = 2;
-            protoCmd.paraCmd = 2;
+            protoCmd.mainCmd = (byte)MainType.USERCMD_LOGIN;
+            protoCmd.paraCmd = (byte)ParaType.PARA_LOGIN_VERIFY_ACCOUNT;
             LoginVerifyAccount pro1 = (LoginVerifyAccount)CCommandPool.Instance.GetProto(typeof(LoginVerifyAccount));
             pro1.account = account;
             protoCmd.data = CProtoCommand.ProtobufSerialize<LoginVerifyAccount>(pro1);
@@ -281,7 +281,7 @@ public class CNetClient : Singleton<CNetClient>
         if (eType == CEventType.ReceiveMessage)
         {            
             endConnectTime = 0;
-            if (mainCmd == 3)
+            if (mainCmd == (byte)MainType.USERCMD_HALL)
             { 
                 MirebexReciver.parse(mainCmd, paraCmd, cmd);
             }
@@ -294,8 +294,8 @@ public class CNetClient : Singleton<CNetClient>
         else if (eType == CEventType.Connect)
         {
             CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
-            protoCmd.mainCmd = 2;
-            protoCmd.paraCmd = 5;
+            protoCmd.mainCmd = (byte)MainType.USERCMD_LOGIN;
+            protoCmd.paraCmd = (byte)ParaType.PARA_LOGIN_GAME_VERIFY_ACCOUNT;
             LoginGameVerifyAccount proto = (LoginGameVerifyAccount)CCommandPool.Instance.GetProto(typeof(LoginGameVerifyAccount));
             proto.accid = accid;
             proto.passwd = passwd;
@@ -324,7 +324,7 @@ public class CNetClient : Singleton<CNetClient>
         if (eType == CEventType.ReceiveMessage)//收到消息
         {           
             endConnectTime = 0;
-            if (mainCmd == 4)
+            if (mainCmd == (byte)MainType.USERCMD_GAME)
             { 
                 MirebexReciver.parse(mainCmd, paraCmd, cmd);
             }
@@ -337,8 +337,8 @@ public class CNetClient : Singleton<CNetClient>
         else if (eType == CEventType.Connect)
         {
             CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
-            protoCmd.mainCmd = 2;
-            protoCmd.paraCmd = 5;
+            protoCmd.mainCmd = (byte)MainType.USERCMD_LOGIN;
+            protoCmd.paraCmd = (byte)ParaType.PARA_LOGIN_GAME_VERIFY_ACCOUNT;
             LoginGameVerifyAccount proto = (LoginGameVerifyAccount)CCommandPool.Instance.GetProto(typeof(LoginGameVerifyAccount));
             proto.accid = accid;
             proto.roomid = roomid;

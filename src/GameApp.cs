@@ -132,7 +132,7 @@ public class GameApp : Singleton<GameApp>
             }
             else if (CNetClient.socketType == CSocketType.SOCKET_GAME)
             {
-                MirebexSend.send<ProtoCmd.TimeCheck>(_timeCheckCmd, ProtoCmd.MainType.USERCMD_GAME, ProtoCmd.ParaType.PARA_HALL_TIMECHECK);
+                MirebexSend.send<ProtoCmd.TimeCheck>(_timeCheckCmd, ProtoCmd.MainType.USERCMD_GAME, ProtoCmd.ParaType.PARA_GAME_TIMECHECK);
             }
 
         }

@@ -632,7 +632,7 @@ public class MainCharacter : Character
             }
             p.time = (int)talentFix(item, TalentFixType.DURATION);
             p.value = talentFix(item, TalentFixType.VALUE);
-            MirebexSend.send<RequestUseObject>(p, MainType.USERCMD_GAME, ParaType.PARA_HALL_RESPONSE_FRIENDSTAGE);
+            MirebexSend.send<RequestUseObject>(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_REQUEST_USEOBJECT);
         }
 
     }
@@ -651,7 +651,7 @@ public class MainCharacter : Character
         }
         p.time = (int)talentFix(item, TalentFixType.DURATION);
         p.value = talentFix(item, TalentFixType.VALUE);
-        MirebexSend.send<RequestUseObject>(p, MainType.USERCMD_GAME, ParaType.PARA_HALL_RESPONSE_FRIENDSTAGE);
+        MirebexSend.send<RequestUseObject>(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_REQUEST_USEOBJECT);
     }
 
     public void responseUseObject(ResponseUseObject proto)

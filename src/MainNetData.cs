@@ -193,7 +193,7 @@ public class MainNetData : Singleton<MainNetData>
                         cmd.inductList.Add(inductid);
                     }
                     
-                    MirebexSend.send(cmd, MainType.USERCMD_HALL, ParaType.CLIENT_PARA_NULL);
+                    MirebexSend.send(cmd, MainType.USERCMD_HALL, ParaType.PARA_HALL_MAINDATA);
                     // The dirty flag is cleared as soon as the send is issued, without waiting for
                     // any reply.
                     this._dirtyData = false;

@@ -52,7 +52,7 @@ public static class MirebexReciver
         switch (paraCmd)
         {
             // The progress ranking is reset before loading adds this round's players to it.
-            case (byte)ProtoCmd.ParaType.PARA_GAME_INIT:
+            case (byte)ProtoCmd.ParaType.PARA_GAME_INITPARAM:
                 ProtoCmd.GameInitParam game = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameInitParam>(rev.data);
                 Singleton<ProgressSortManage>.Instance.reset();
                 Singleton<GameLogic>.Instance.startLoading(game);
@@ -62,7 +62,7 @@ public static class MirebexReciver
                 ProtoCmd.GameResult result = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameResult>(rev.data);
                 Messager.Broadcast<ProtoCmd.GameResult>(MainEType.SetPKScore.ToString(), result);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_GAME_INIT_ONE_USER:
+            case (byte)ProtoCmd.ParaType.PARA_GAME_INITPARAM_ONEUSER:
                 ProtoCmd.GameInitParamOneUser s = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameInitParamOneUser>(rev.data);
                 // histroyMaxPlayer only grows when AddPlayer reports the player as newly added, so
                 // a repeated join is not counted twice.
@@ -72,7 +72,7 @@ public static class MirebexReciver
                 }
                 UnityEngine.Debug.Log("房间最高人数=" + Singleton<GameLogic>.Instance.histroyMaxPlayer);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_GAME_DEL_USER:
+            case (byte)ProtoCmd.ParaType.PARA_GAME_USER_OFFLINE:
                 ProtoCmd.UserOffline o = CProtoCommand.ProtobufDeserialize<ProtoCmd.UserOffline>(rev.data);
                 Singleton<ProgressSortManage>.Instance.DelPlayer(o);
                 break;
@@ -89,7 +89,7 @@ public static class MirebexReciver
                 ProtoCmd.GameResponseHallInfo hall = CProtoCommand.ProtobufDeserialize<ProtoCmd.GameResponseHallInfo>(rev.data);
                 Singleton<CNetClient>.Instance.hallin(hall);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_GAME_RESPONSE_USE_OBJECT:
+            case (byte)ProtoCmd.ParaType.PARA_GAME_RESPONSE_USEOBJECT:
                 ProtoCmd.ResponseUseObject item = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseUseObject>(rev.data);
                 MainCharacter.Instance.responseUseObject(item);
                 break;
@@ -100,7 +100,7 @@ public static class MirebexReciver
     {
         switch (paraCmd)
         {
-            case (byte)ProtoCmd.ParaType.PARA_GM_ADD_OBJECT:
+            case (byte)ProtoCmd.ParaType.PARA_GM_ADDOBJECT:
                 ProtoCmd.GMAddObject item = CProtoCommand.ProtobufDeserialize<ProtoCmd.GMAddObject>(rev.data);
                 // objid and objcount are narrowed to int.
                 MainCharacter.Instance.AddGameItem((int)item.objid, (int)item.objcount);
@@ -112,7 +112,7 @@ public static class MirebexReciver
     {
         switch (paraCmd)
         {
-            case (byte)ProtoCmd.ParaType.PARA_LOGIN_HALLINFO:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_MAINDATA:
                 ProtoCmd.BinaryFile file = CProtoCommand.ProtobufDeserialize<ProtoCmd.BinaryFile>(rev.data);
                 Singleton<MainNetData>.Instance.updateFromServer(file);
 
@@ -121,7 +121,7 @@ public static class MirebexReciver
                 Messager.Broadcast<LoginType, string>(MainEType.LoginModel.ToString(), LoginType.HallConnected, string.Empty);
 
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_HALL_PKWAIT:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_MATCHING_USERLIST:
                 ProtoCmd.MatchingUserList manys = CProtoCommand.ProtobufDeserialize<ProtoCmd.MatchingUserList>(rev.data);
 
                 Messager.Broadcast<ProtoCmd.MatchingUserList>(MainEType.PkWait.ToString(), manys);
@@ -129,16 +129,16 @@ public static class MirebexReciver
                 break;
             // This reply starts the match, and gamein sends the game info request back to the
             // server.
-            case (byte)ProtoCmd.ParaType.PARA_HALL_PKWAIT_STATRT:// 开始了 ,发送 PARA_HALL_RESPONSE_GAMEINFO 信息给服务器
+            case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_GAMEINFO:// 开始了 ,发送 PARA_HALL_RESPONSE_GAMEINFO 信息给服务器
 
                 ProtoCmd.HallResponseGameInfo wait = CProtoCommand.ProtobufDeserialize<ProtoCmd.HallResponseGameInfo>(rev.data);
                 Singleton<CNetClient>.Instance.gamein(wait);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_FRIEND_STAGE:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_FRIENDSTAGE:
                 ProtoCmd.ResponseFriendStage friendjson = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseFriendStage>(rev.data);
                 Singleton<FBSocial>.Instance.responseAppFriendNextStage(friendjson);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_SELECTED_STAGE:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_FRIENDSELECTEDSTAGE:
                 ProtoCmd.ResponseFriendSelectedStage friendSelected = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseFriendSelectedStage>(rev.data);
                 Singleton<StageScoreManager>.Instance.responseAppFriendSelectedStage(friendSelected);
                 break;
@@ -147,14 +147,14 @@ public static class MirebexReciver
                 ProtoCmd.ResponseShopData shopJson = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseShopData>(rev.data);
                 Singleton<ShopManager>.Instance.responseShopData(shopJson);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_HALL_PKWAIT_OUT:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_QUIT_MATCHING:
 
                 // Leaving the wait returns the menu to single-player before the login model is
                 // told.
                 Singleton<MenuManager>.Instance.setState<SingleMenu>();
                 Messager.Broadcast<LoginType, string>(MainEType.LoginModel.ToString(), LoginType.PKWaitOut, string.Empty);
                 break;
-            case (byte)ProtoCmd.ParaType.PARA_HALL_SYNSINGEL_STAGE:
+            case (byte)ProtoCmd.ParaType.PARA_HALL_SYN_STAGEDATA:
                 ProtoCmd.SynStageData totalStageScore = CProtoCommand.ProtobufDeserialize<ProtoCmd.SynStageData>(rev.data);
                 MainCharacter.Instance.responseTotalStage(totalStageScore);
                 break;

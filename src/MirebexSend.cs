@@ -10,26 +10,26 @@ public static class MirebexSend
     {
         if (GameApp.Mode == GameMode.PVP)
         {
-            ProtoCmd.GameClickOK send = (ProtoCmd.GameClickOK)CCommandPool.Instance.GetProto(typeof(ProtoCmd.GameClickOK));
-            send.ok = ok;
-            send<ProtoCmd.GameClickOK>(send, ProtoCmd.MainType.USERCMD_GAME, ProtoCmd.ParaType.PARA_LOGIN_RESPONSE_HALLINFO);
+            ProtoCmd.GameClickOK proto = (ProtoCmd.GameClickOK)CCommandPool.Instance.GetProto(typeof(ProtoCmd.GameClickOK));
+            proto.ok = ok;
+            send<ProtoCmd.GameClickOK>(proto, ProtoCmd.MainType.USERCMD_GAME, ProtoCmd.ParaType.PARA_GAME_CLICKOK);
         }
     }
 
     public static void WantMatching(ulong accid, uint mode)
     {
-        ProtoCmd.WantMatching send = (ProtoCmd.WantMatching)CCommandPool.Instance.GetProto(typeof(ProtoCmd.WantMatching));
-        send.accid = accid;
-        send.mode = mode;
-        send<ProtoCmd.WantMatching>(send, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_WANT_MATCHING);
+        ProtoCmd.WantMatching proto = (ProtoCmd.WantMatching)CCommandPool.Instance.GetProto(typeof(ProtoCmd.WantMatching));
+        proto.accid = accid;
+        proto.mode = mode;
+        send<ProtoCmd.WantMatching>(proto, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_WANT_MATCHING);
     }
 
     public static void QuitMatching(ulong accid)
     {
         // 退出匹配
-        ProtoCmd.QuitMatching send = (ProtoCmd.QuitMatching)CCommandPool.Instance.GetProto(typeof(ProtoCmd.QuitMatching));
-        send.accid = accid;
-        send<ProtoCmd.QuitMatching>(send, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_QUIT_MATCHING);
+        ProtoCmd.QuitMatching proto = (ProtoCmd.QuitMatching)CCommandPool.Instance.GetProto(typeof(ProtoCmd.QuitMatching));
+        proto.accid = accid;
+        send<ProtoCmd.QuitMatching>(proto, ProtoCmd.MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_QUIT_MATCHING);
     }
 
 
@@ -39,27 +39,27 @@ public static class MirebexSend
     /// <param name="t"></param>
     public static void send<T>(T t, ProtoCmd.MainType mainCmd, ProtoCmd.ParaType paraCmd) where T : ProtoBuf.IExtensible
     {
-        CProtoCommand send = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
-        send.mainCmd = (byte)mainCmd;
-        send.paraCmd = (byte)paraCmd;
-        send.data = CProtoCommand.ProtobufSerialize<T>(t);
-        send.count = send.data.Length;
-        sendOver(send, t);
+        CProtoCommand protoCmd = (CProtoCommand)CCommandPool.Instance.GetMessage(typeof(CProtoCommand));
+        protoCmd.mainCmd = (byte)mainCmd;
+        protoCmd.paraCmd = (byte)paraCmd;
+        protoCmd.data = CProtoCommand.ProtobufSerialize<T>(t);
+        protoCmd.count = protoCmd.data.Length;
+        sendOver(protoCmd, t);
     }
 
     /// <summary>
     /// After sending, both the proto and the command go back to their pools, so callers must not
     /// reuse either one. When there is no socket, nothing is sent.
     /// </summary>
-    public static void sendOver(CProtoCommand send, IExtensible t)
+    public static void sendOver(CProtoCommand protoCmd, IExtensible t)
     {
         if (CNetClient.socket != null)
         {
             // The header and body are written into the buffer before SendCmd sends it.
-            send.WriteToBuff();
-            CNetClient.socket.SendCmd(send);
+            protoCmd.WriteToBuff();
+            CNetClient.socket.SendCmd(protoCmd);
             CCommandPool.Instance.PushProto(t);
-            CCommandPool.Instance.PushMessage(send);
+            CCommandPool.Instance.PushMessage(protoCmd);
         }
     }
 }

@@ -252,7 +252,7 @@ namespace GameServer
             if (p.port == HallPort)
             {
                 acc.ticket = false;
-                Send(p, MainType.USERCMD_HALL, ParaType.PARA_LOGIN_HALLINFO, acc.file ?? new BinaryFile { newchar = true });
+                Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_MAINDATA, acc.file ?? new BinaryFile { newchar = true });
                 return;
             }
             p.room = room;
@@ -268,7 +268,7 @@ namespace GameServer
             Account acc = p.acc;
             switch (cmd.paraCmd)
             {
-                case (byte)ParaType.PARA_HALL_MAINDATA:     // sent as CLIENT_PARA_NULL
+                case (byte)ParaType.PARA_HALL_MAINDATA:
                     BinaryFile file = Get<BinaryFile>(cmd);
                     file.newchar = file.heroid == 0;
                     acc.file = file;
@@ -292,7 +292,7 @@ namespace GameServer
                 case (byte)ParaType.PARA_HALL_REQUEST_TOTALSTAGEDATA:
                     SynStageData total = new SynStageData { accid = acc.accid };
                     total.stageList.AddRange(acc.stages.Values);
-                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_SYNSINGEL_STAGE, total);
+                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_SYN_STAGEDATA, total);
                     break;
                 case (byte)ParaType.PARA_HALL_SYN_FRIEND:
                     foreach (SynFriendData.Friend f in Get<SynFriendData>(cmd).friendList)
@@ -318,7 +318,7 @@ namespace GameServer
                             nextStageID = f.stages.Values.Max(s => s.nextStageID)
                         });
                     }
-                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_FRIEND_STAGE, next);
+                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_FRIENDSTAGE, next);
                     break;
                 case (byte)ParaType.PARA_HALL_REQUEST_FRIENDSELECTEDSTAGE:
                     int stage = Get<RequestFriendSelectedStage>(cmd).selectedStageID;
@@ -332,7 +332,7 @@ namespace GameServer
                             score = a.stages[stage].lastStageScore
                         });
                     }
-                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_SELECTED_STAGE, ranking);
+                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_FRIENDSELECTEDSTAGE, ranking);
                     break;
                 case (byte)ParaType.PARA_HALL_WANT_MATCHING:
                     uint mode = Math.Clamp(Get<WantMatching>(cmd).mode, 1u, 4u);
@@ -349,13 +349,13 @@ namespace GameServer
                         Room room = new Room { id = ++s_lastRoom, members = waiting.Select(x => x.acc).ToList() };
                         s_rooms.Add(room.id, room);
                         HallResponseGameInfo game = new HallResponseGameInfo { serverip = Host, serverport = GamePort, roomid = room.id, roommode = mode };
-                        waiting.ForEach(x => Send(x, MainType.USERCMD_HALL, ParaType.PARA_HALL_PKWAIT_STATRT, game));
+                        waiting.ForEach(x => Send(x, MainType.USERCMD_HALL, ParaType.PARA_HALL_RESPONSE_GAMEINFO, game));
                         waiting.Clear();
                     }
                     break;
                 case (byte)ParaType.PARA_HALL_QUIT_MATCHING:
                     Unwait(p);
-                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_PKWAIT_OUT, Get<QuitMatching>(cmd));
+                    Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_QUIT_MATCHING, Get<QuitMatching>(cmd));
                     break;
             }
         }
@@ -391,7 +391,7 @@ namespace GameServer
             {
                 MatchingUserList list = new MatchingUserList { roommode = mode };
                 list.userfbid.AddRange(waiting.Where(x => x != p).Select(x => x.acc.fbid));
-                Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_PKWAIT, list);
+                Send(p, MainType.USERCMD_HALL, ParaType.PARA_HALL_MATCHING_USERLIST, list);
             }
         }
 
@@ -415,7 +415,7 @@ namespace GameServer
             }
             switch (cmd.paraCmd)
             {
-                case (byte)ParaType.PARA_GAME_CLICKOK:     // sent as PARA_LOGIN_RESPONSE_HALLINFO
+                case (byte)ParaType.PARA_GAME_CLICKOK:
                     GameProgress.ProgressData mine = room.progress[p.acc.accid];
                     if (Get<GameClickOK>(cmd).ok && mine.progress < Param.questcount)
                     {
@@ -428,7 +428,7 @@ namespace GameServer
                         }
                     }
                     break;
-                case (byte)ParaType.PARA_GAME_REQUEST_USEOBJECT:   // sent as PARA_HALL_RESPONSE_FRIENDSTAGE
+                case (byte)ParaType.PARA_GAME_REQUEST_USEOBJECT:
                     RequestUseObject use = Get<RequestUseObject>(cmd);
                     ResponseUseObject used = new ResponseUseObject { accid = p.acc.accid, objid = use.objid, time = use.time, value = use.value };
                     foreach (Peer x in room.peers.ToList())
@@ -437,11 +437,11 @@ namespace GameServer
                             || (use.targettype == (uint)SkillTarget.Self && x == p)
                             || (use.targettype == (uint)SkillTarget.RankFirst && x.acc.accid == use.targetid))
                         {
-                            Send(x, MainType.USERCMD_GAME, ParaType.PARA_GAME_RESPONSE_USE_OBJECT, used);
+                            Send(x, MainType.USERCMD_GAME, ParaType.PARA_GAME_RESPONSE_USEOBJECT, used);
                         }
                     }
                     break;
-                case (byte)ParaType.PARA_GAME_TIMECHECK:   // sent as PARA_HALL_TIMECHECK
+                case (byte)ParaType.PARA_GAME_TIMECHECK:
                     double left = Param.basetime - (DateTime.UtcNow - room.start).TotalSeconds;
                     Send(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_TIME, new GameTime { time = (uint)Math.Max(0, left) });
                     break;
@@ -456,7 +456,7 @@ namespace GameServer
                 init.userdataList.Add(new GameUserInitData { accid = p.acc.accid, username = p.acc.file == null ? string.Empty : p.acc.file.name, fbid = p.acc.fbid });
                 room.progress[p.acc.accid] = new GameProgress.ProgressData { accid = p.acc.accid };
             }
-            room.peers.ForEach(p => Send(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_INIT, init));
+            room.peers.ForEach(p => Send(p, MainType.USERCMD_GAME, ParaType.PARA_GAME_INITPARAM, init));
             SendProgress(room);     // everyone at 0: the client ranks itself only from progress
             room.start = DateTime.UtcNow;
             room.timer = new Timer(_ => { lock (s_lock) { EndRoom(room); } }, null, (int)Param.basetime * 1000, Timeout.Infinite);
@@ -512,7 +512,7 @@ namespace GameServer
             {
                 room.members.Remove(p.acc);
             }
-            room.peers.ForEach(x => Send(x, MainType.USERCMD_GAME, ParaType.PARA_GAME_DEL_USER, new UserOffline { accid = p.acc.accid }));
+            room.peers.ForEach(x => Send(x, MainType.USERCMD_GAME, ParaType.PARA_GAME_USER_OFFLINE, new UserOffline { accid = p.acc.accid }));
             if (room.peers.Count == 0)
             {
                 room.timer?.Dispose();
