@@ -376,8 +376,8 @@ public class MeiObjManager : Singleton<MeiObjManager>
         OH = OH * sca;
 
         // If the diagonal fits within the slot's short side, any rotation fits. Otherwise the tilt
-        // is limited to plus or minus the angle left over by the two angles below; 0.017453292
-        // converts radians to degrees.
+        // is limited to plus or minus the angle left over by the two angles below; dividing by
+        // Mathf.Deg2Rad converts radians to degrees.
         if((OW*OW+OH*OH)<= Mathf.Min(maxw,maxh)*Mathf.Min(maxw, maxh))
         {
             rot += UnityEngine.Random.Range(0, 360);
@@ -385,9 +385,9 @@ public class MeiObjManager : Singleton<MeiObjManager>
         else
         {
             //斜边
-            float xbn = Mathf.Asin(Mathf.Min(OW, OH) / Mathf.Sqrt(OW * OW + OH * OH)) / 0.017453292f;
+            float xbn = Mathf.Asin(Mathf.Min(OW, OH) / Mathf.Sqrt(OW * OW + OH * OH)) / Mathf.Deg2Rad;
             //夹角
-            float jj = Mathf.Acos(Mathf.Min(maxw, maxh) / Mathf.Sqrt(OW * OW + OH * OH)) / 0.017453292f;
+            float jj = Mathf.Acos(Mathf.Min(maxw, maxh) / Mathf.Sqrt(OW * OW + OH * OH)) / Mathf.Deg2Rad;
             //剩余角度
             float sheng = 90 - (xbn + jj);
 
@@ -490,11 +490,11 @@ public class MeiObjManager : Singleton<MeiObjManager>
         {
             name = "000" + i;
         }
-        else if (i >= 10 && i < _maxObjNum)
+        else if (i >= 10 && i < 100)
         {
             name = "00" + i;
         }
-        else if (i >= _maxObjNum && i < 1000)
+        else if (i >= 100 && i < 1000)
         {
             name = "0" + i;
         }
@@ -516,11 +516,11 @@ public class MeiObjManager : Singleton<MeiObjManager>
         {
             name = "900" + i+"_1";
         }
-        else if (i >= 10 && i < _maxObjNum)
+        else if (i >= 10 && i < 100)
         {
             name = "90" + i + "_1";
         }
-        else if (i >= _maxObjNum && i < 1000)
+        else if (i >= 100 && i < 1000)
         {
             name = "9" + i + "_1";
         }

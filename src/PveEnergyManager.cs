@@ -109,7 +109,7 @@ public class PveEnergyManager : Singleton<PveEnergyManager> {
             int n = var.Count;
 
             e.dSkill(n);
-            if (n == 3)
+            if (n == attackNowCountConst)
             {
                 e.fSkill();
             }
