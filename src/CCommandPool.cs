@@ -23,9 +23,9 @@ public class CCommandPool
     {
     }
 
-    public BaseProto GetProto(Type type)
+    public ProtoBuf.IExtensible GetProto(Type type)
     {
-        return (BaseProto)Activator.CreateInstance(type);
+        return (ProtoBuf.IExtensible)Activator.CreateInstance(type);
     }
 
     public void PushProto(ProtoBuf.IExtensible proto)

@@ -55,7 +55,7 @@ public class ShopManager : Singleton<ShopManager>
     public void requestShopData()
     {
         _cbMainGold(MainCharacter.Instance.Gold);
-        BaseProto p = CCommandPool.Instance.GetProto(typeof(RequestShopData));
+        ProtoBuf.IExtensible p = CCommandPool.Instance.GetProto(typeof(RequestShopData));
         MirebexSend.send<RequestShopData>((RequestShopData)p, MainType.USERCMD_HALL, ProtoCmd.ParaType.PARA_HALL_REQUEST_SHOPDATA);
     }
 
