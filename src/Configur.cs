@@ -184,8 +184,7 @@ public class Configur : ScriptableObject {
     }
 
     public static LevelData getLevel(int id) {
-        LevelData level = levelDic.FindOne(id);
-        return level;
+        return levelDic.FindOne(id);
     }
 
     public void initSkill() {

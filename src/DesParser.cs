@@ -19,7 +19,7 @@ public class DesParser
         {
             DESCryptoServiceProvider Des = new DESCryptoServiceProvider();
             MemoryStream _MemoryStream = new MemoryStream();
-            CryptoStream CryptStream = new CryptoStream((Stream)_MemoryStream, Des.CreateEncryptor(privateKey, privateKey), CryptoStreamMode.Write);
+            CryptoStream CryptStream = new CryptoStream(_MemoryStream, Des.CreateEncryptor(privateKey, privateKey), CryptoStreamMode.Write);
             CryptStream.Write(bStr, 0, bStr.Length);
             CryptStream.FlushFinalBlock();
             return _MemoryStream.ToArray();
@@ -43,7 +43,7 @@ public class DesParser
             byte[] privateKey = IV;
             DESCryptoServiceProvider Des = new DESCryptoServiceProvider();
             MemoryStream _MemoryStream = new MemoryStream();
-            CryptoStream CryptStream = new CryptoStream((Stream)_MemoryStream, Des.CreateDecryptor(privateKey, privateKey), CryptoStreamMode.Write);
+            CryptoStream CryptStream = new CryptoStream(_MemoryStream, Des.CreateDecryptor(privateKey, privateKey), CryptoStreamMode.Write);
             CryptStream.Write(bStr, 0, bStr.Length);
             CryptStream.FlushFinalBlock();
             return _MemoryStream.ToArray();
@@ -66,7 +66,7 @@ public class DesParser
             byte[] privateKey = IV;
             DESCryptoServiceProvider Des = new DESCryptoServiceProvider();
             MemoryStream _MemoryStream = new MemoryStream();
-            CryptoStream CryptStream = new CryptoStream((Stream)_MemoryStream, // 绑定到这个内存二进制流上
+            CryptoStream CryptStream = new CryptoStream(_MemoryStream, // 绑定到这个内存二进制流上
                 Des.CreateDecryptor(privateKey, privateKey), CryptoStreamMode.Write);
             CryptStream.Write(stream.Buffer, 0, stream.Buffer.Length); // 写入
             CryptStream.FlushFinalBlock();

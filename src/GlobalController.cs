@@ -37,8 +37,7 @@ public class GlobalController : Singleton<GlobalController>
     public bool bJuhuaIsShow()
     {
 
-        MumMenu mum;
-        mum = Singleton<MenuManager>.Instance.getMenu<MumMenu>();
+        MumMenu mum = Singleton<MenuManager>.Instance.getMenu<MumMenu>();
 
 
 

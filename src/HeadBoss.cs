@@ -49,7 +49,7 @@ public class HeadBoss : Head
 
             //10/50,20/50,30/50,40/50
 
-            float f = (float)level.Stars[i] / (float)level.Hp;
+            float f = (float)level.Stars[i] / level.Hp;
 
             float o = 2 * r * f;
             float x = -Mathf.Sqrt(4 * r * r * (f - (f * f)));

@@ -15,7 +15,7 @@ public class LevelPanelBg : MirebexControl
     {
         // The touch's screen position is converted to a world position on the UI camera, so the
         // effect appears where the player tapped.
-        Vector3 target = UICamera.currentCamera.ScreenToWorldPoint((Vector3)UICamera.currentTouch.pos);
+        Vector3 target = UICamera.currentCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
 
         EffectTool.creatEffect(target, Enum_Effect.PointTouch, 1);
     }

@@ -57,15 +57,15 @@ public class LevelUI : MirebexControl
     {
         // Process is the number of lit stars: 2 lights stars one and two and hides the third;
         // values above 3 light all three.
-        for (long i = 0; i < (long)num_star; i++)
+        for (int i = 0; i < num_star; i++)
         {
             if (i < process)
             {
-                star[(int)i].show(true);
+                star[i].show(true);
             }
             else
             {
-                star[(int)i].show(false);
+                star[i].show(false);
             }
         }
     }

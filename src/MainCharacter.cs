@@ -348,8 +348,7 @@ public class MainCharacter : Character
 
     public void updatePropAndSkill()
     {
-        List<PropLogic> l = Instance.itemM.dic.ValueOneList;
-        foreach (PropLogic p in l)
+        foreach (PropLogic p in Instance.itemM.dic.ValueOneList)
         {
             p.setData(p.PropData.Id);
 

@@ -391,8 +391,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
             //剩余角度
             float sheng = 90 - (xbn + jj);
 
-            float rotnew = UnityEngine.Random.Range(-sheng, sheng);
-            rot += rotnew;
+            rot += UnityEngine.Random.Range(-sheng, sheng);
         }
 
         mObj.Sca = sca;

@@ -47,7 +47,7 @@ public static class MirebexTool {
         T rt = NGUITools.FindInParents<T>(go.gameObject);
         if(rt == null) {
             Debug.LogError(string.Concat("getParents<T> null " + GetHierarchy(go)));
-            return (T)((object)null);
+            return null;
         }
         return rt;
     }
@@ -59,7 +59,7 @@ public static class MirebexTool {
             if(list[i].name.Equals(name))
                 return list[i];
         }
-        return (T)((System.Object)null);
+        return null;
     }
 
     public static T AddComponent<T>(GameObject go) where T : Component {
@@ -153,7 +153,7 @@ public static class MirebexTool {
         // filling from the back keeps vals' order. For 4 values and 2 needed, the last one is
         // taken with chance 2/4.
         for(int i=vals.Length;i>0;--i) {
-            float prob = (float)randMax / (float)i;
+            float prob = (float)randMax / i;
             if(UnityEngine.Random.value <= prob) {
                 randMax--;
                 ints[randMax] = vals[i - 1];
@@ -256,8 +256,7 @@ public static class MirebexTool {
     }
 
     public static T Clone<T>(T _t) where T : Component {
-        T t = UnityEngine.Object.Instantiate(_t) as T;
-        return t;
+        return UnityEngine.Object.Instantiate(_t) as T;
     }
 
     public static T Clone<T>(GameObject _go) where T : Component {
@@ -275,9 +274,7 @@ public static class MirebexTool {
             go.layer = _go.layer;
             go.SetActive(true);
         }
-        T t = go.GetComponent<T>();
-
-        return t;
+        return go.GetComponent<T>();
     }
 
 

@@ -96,7 +96,7 @@ public class Npc : EntryPK
             {
                 Star = 3;
             }
-            float HPprocess = (float)breakHp / (float)_levelData.Hp;
+            float HPprocess = (float)breakHp / _levelData.Hp;
 
             Singleton<ScoreManager>.Instance.Damage = breakHp; 
             if (value >= 0)
@@ -106,7 +106,7 @@ public class Npc : EntryPK
                 {
                     //计算怒气
                     Anger -= value - Armour.decryptor(_hp);
-                    float anger = (float)Anger / (float)_levelData.Anger;
+                    float anger = (float)Anger / _levelData.Anger;
                     // isBig is true only when this hit removes more than 1 HP.
                     bool isBig = Armour.decryptor(_hp) - value > 1 ? true : false;
 

@@ -311,7 +311,7 @@ public class SMeiObjLogic : ObjLogic
             {
                 // This adds the talent bonus to the stored Chance each time a chest opens, so the
                 // weight grows with every open.
-                BoxList[i].Chance+=(int) MainCharacter.Instance.talentFixT(SkillKind.BoxCoinRate);
+                BoxList[i].Chance+= MainCharacter.Instance.talentFixT(SkillKind.BoxCoinRate);
             }
 
             for (int k = 0; k < i; k++)

@@ -35,8 +35,7 @@ public class PVEMenu : PMenu
 
         for (int i = 0; i < 3; i++)
         {
-            EnergyUI label = getControl<EnergyUI>("能量" + i);
-            energyList.Add(label);
+            energyList.Add(getControl<EnergyUI>("能量" + i));
         }
 
         reds.Clear();

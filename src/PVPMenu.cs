@@ -21,8 +21,7 @@ public class PVPMenu : PMenu
         _headList.Clear();
         for (int i = 0; i < 4; i++)
         {
-            Head label = getControl<Head>("头像_" + i);
-            _headList.Add(label);
+            _headList.Add(getControl<Head>("头像_" + i));
 
         }
 
@@ -49,8 +48,7 @@ public class PVPMenu : PMenu
                         });
         Messager.AddListener<int>(MainEType.MainProgress.ToString(), (val) =>
                                {
-                                   string tSprite = GameLogic.Instance.GetFormatProcess(val);
-                                   SetProcessLabel(tSprite);
+                                   SetProcessLabel(GameLogic.Instance.GetFormatProcess(val));
                                });
 
         Messager.AddListener(MainEType.GameStart.ToString(), () =>
