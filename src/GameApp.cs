@@ -6,10 +6,6 @@ public class GameApp : Singleton<GameApp>
 {
     public List<Texture2D> testT2d;
 
-    /// <summary>
-    /// Unity calls Start after Awake, so the frame rate and sleep settings are in place before any
-    /// init runs.
-    /// </summary>
     public static string debug = "xxxx";
     public static GameMode Mode;
 
@@ -20,11 +16,15 @@ public class GameApp : Singleton<GameApp>
     LoginModel _login;
 
     Timer oneSec;
-    Timer _30Sec;
+    Timer _20Sec;
     Timer _oneMin;
 
     static ProtoCmd.TimeCheck _timeCheckCmd;
 
+    /// <summary>
+    /// Unity calls Start after Awake, so the frame rate and sleep settings are in place before any
+    /// init runs.
+    /// </summary>
     void Awake()
     {
         Application.runInBackground = true;
@@ -91,9 +91,9 @@ public class GameApp : Singleton<GameApp>
         CurrentTime = new RTime(0);
 
 
-        // Intervals are in ms; the field named _30Sec is in fact set to 20000, i.e. 20 s.
+        // Intervals are in ms.
         oneSec = new Timer(1000);
-        _30Sec = new Timer(20000);
+        _20Sec = new Timer(20000);
         _oneMin = new Timer(60000);
 
         // Runs after all managers have registered their listeners, so the GameSave broadcast
@@ -170,7 +170,7 @@ public class GameApp : Singleton<GameApp>
                 Messager.Broadcast<MainNetData.UpdateSingal>(MainEType.DataSynStart.ToString(),MainNetData.UpdateSingal.None);
             }
 
-            if (_30Sec != null && _30Sec.Check(ref CurrentTime))
+            if (_20Sec != null && _20Sec.Check(ref CurrentTime))
             {
                 serverTalk();
             }

@@ -160,8 +160,8 @@ public class GameQuestManager :Singleton<GameQuestManager>
         {
             return;
         }
-        int n2 = UnityEngine.Random.Range(0, tmpList.Count);
-        _UpdateQuest(index, tmpList[n2]);
+        int pick = UnityEngine.Random.Range(0, tmpList.Count);
+        _UpdateQuest(index, tmpList[pick]);
     }
     //取得不含当前quest标记的美食对象列表
     public List<ObjLogic> getWithQuestMeiObj(List<ObjLogic> _totalObj)
@@ -171,7 +171,7 @@ public class GameQuestManager :Singleton<GameQuestManager>
         // Each object once, and only if it carries none of the current quest tags.
         for (int i = 0; i < _totalObj.Count; i++)
         {
-            bool flag = true;
+            bool untagged = true;
             for (int s = 0; s < QuestKeyArray.Length; s++)
             {
                 if (!QuestKeyArray[s].Equals(string.Empty))
@@ -181,13 +181,13 @@ public class GameQuestManager :Singleton<GameQuestManager>
 
                         if (QuestKeyArray[s].Equals(((MeiObjData)_totalObj[i].ObjDat).ValueList[j]))
                         {
-                            flag = false;
+                            untagged = false;
                             break;
                         }
                     }
                 }
             }
-            if(flag)
+            if(untagged)
             {
                 tmpObjList.Add(_totalObj[i]);
             }

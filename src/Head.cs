@@ -108,16 +108,16 @@ public class Head : MirebexControl
         this.nameLabel.show(show);
     }
 
-    public void setName(string xx)
+    public void setName(string text)
     {
-        this.nameLabel.setTxt(xx);
+        this.nameLabel.setTxt(text);
     }
 
     /// <summary>
     /// 后面可以单独设置名字
     /// </summary>
-    /// <param name="xx"></param>
-    public void setHead(ulong accid, string xx, bool prename, bool changeIcon)
+    /// <param name="text"></param>
+    public void setHead(ulong accid, string text, bool prename, bool changeIcon)
     {
         // The fbid is cleared first, so a missing entry or a monster entry ends up with the
         // default icon.
@@ -157,11 +157,11 @@ public class Head : MirebexControl
 
 
 
-        // When prename is true, xx is appended to the Facebook name; otherwise xx replaces it.
+        // When prename is true, text is appended to the Facebook name; otherwise text replaces it.
         if (prename)
-            this.setName(this.Fbname + xx);
+            this.setName(this.Fbname + text);
         else
-            this.setName(xx);
+            this.setName(text);
 
     }
 
@@ -193,7 +193,7 @@ public class Head : MirebexControl
 
     }
 
-    public void setHead(string fbname, string xx)
+    public void setHead(string fbname, string text)
     {
 
         if (!this.Fbname.Equals(fbname))
@@ -202,7 +202,7 @@ public class Head : MirebexControl
             this.Fbname = fbname;
         }
 
-        this.setName(xx);
+        this.setName(text);
     }
     public string Fbname
     {

@@ -15,13 +15,13 @@ public class HeadFB : MirebexControl
         // Exactly four friend slots are expected: children "lv_fphoto_1..4" and panels "1".."4".
         for (int i = 0; i < 4; i++)
         {
-            MirebexSprite xxx = MirebexTool.getChild<MirebexSprite>(this.transform, "lv_fphoto_" + (i + 1));
+            MirebexSprite icon = MirebexTool.getChild<MirebexSprite>(this.transform, "lv_fphoto_" + (i + 1));
 
-            UIPanel ty = MirebexTool.getChild<UIPanel>(this.transform, (i + 1).ToString());
+            UIPanel panel = MirebexTool.getChild<UIPanel>(this.transform, (i + 1).ToString());
 
-            this.iconList.Add(xxx);
+            this.iconList.Add(icon);
 
-            this.tpList.Add(ty);
+            this.tpList.Add(panel);
         }
 
 

@@ -203,9 +203,9 @@ public class MenuManager
             Debug.LogWarning("" + nextState);
         }
 
-        MirebexMenu next = getMenu(state);
-        next.show(false);
-        next.clean();
+        MirebexMenu previous = getMenu(state);
+        previous.show(false);
+        previous.clean();
 
 
         state = nextState;

@@ -57,22 +57,22 @@ public class MessageManager : Singleton<MessageManager>
 
         if (!MainCharacter.Instance.RequestDoneMap.ContainsKey("413626595404263_100000000000002"))
         {
-            FBRequestData fBRequestData = new FBRequestData();
-            fBRequestData.requestid = "413626595404263_100000000000002";
-            fBRequestData.fromuid = "100000000000001";
-            fBRequestData.fromname = "Test Sender";
-            fBRequestData.touid = "100000000000002";
-            fBRequestData.toname = "Test Receiver";
-            fBRequestData.appid = "YOUR_FACEBOOK_APP_ID";
-            fBRequestData.appname = "OutTest";
-            fBRequestData.objid = 204;
-            fBRequestData.requesttype = "request";
-            fBRequestData.message = "My Great Request";
+            FBRequestData request = new FBRequestData();
+            request.requestid = "413626595404263_100000000000002";
+            request.fromuid = "100000000000001";
+            request.fromname = "Test Sender";
+            request.touid = "100000000000002";
+            request.toname = "Test Receiver";
+            request.appid = "YOUR_FACEBOOK_APP_ID";
+            request.appname = "OutTest";
+            request.objid = 204;
+            request.requesttype = "request";
+            request.message = "My Great Request";
 
             MessageUI ui = MirebexTool.Clone(askBaseUI);
-            MessageLogic logic = new MessageLogic(ui, fBRequestData);
+            MessageLogic logic = new MessageLogic(ui, request);
             ui.updateData(logic);
-            _messageMap.Add(fBRequestData.requestid, logic);
+            _messageMap.Add(request.requestid, logic);
 
             ui.transform.parent = messageGird.transform;
             ui.transform.localScale = Vector3.one;
@@ -80,23 +80,23 @@ public class MessageManager : Singleton<MessageManager>
         }
         if (!MainCharacter.Instance.RequestDoneMap.ContainsKey("413626595404264_100000000000002"))
         {
-            FBRequestData fBRequestData = new FBRequestData();
-            fBRequestData.requestid = "413626595404264_100000000000002";
-            fBRequestData.fromuid = "100000000000001";
-            fBRequestData.fromname = "Test Sender";
-            fBRequestData.touid = "100000000000002";
-            fBRequestData.toname = "Test Receiver";
-            fBRequestData.appid = "YOUR_FACEBOOK_APP_ID";
-            fBRequestData.appname = "OutTest";
-            fBRequestData.objid = 204;
-            fBRequestData.requesttype = "response";
-            fBRequestData.message = "My Great Request";
+            FBRequestData request = new FBRequestData();
+            request.requestid = "413626595404264_100000000000002";
+            request.fromuid = "100000000000001";
+            request.fromname = "Test Sender";
+            request.touid = "100000000000002";
+            request.toname = "Test Receiver";
+            request.appid = "YOUR_FACEBOOK_APP_ID";
+            request.appname = "OutTest";
+            request.objid = 204;
+            request.requesttype = "response";
+            request.message = "My Great Request";
 
 
             MessageUI ui = MirebexTool.Clone(giftBaseUI);
-            MessageLogic logic = new MessageLogic(ui, fBRequestData);
+            MessageLogic logic = new MessageLogic(ui, request);
             ui.updateData(logic);
-            _messageMap.Add(fBRequestData.requestid, logic);
+            _messageMap.Add(request.requestid, logic);
 
             ui.transform.parent = messageGird.transform;
             ui.transform.localScale = Vector3.one;

@@ -115,7 +115,7 @@ public class MirebexAnimation : MirebexControl
         {
             // The name is copied first, because the callback may call setDelegate and change
             // nameClip.
-            string nameclip = nameClip;
+            string playedClip = nameClip;
             if (!animationP.isPlaying)
             {
                 if (defaultHide)
@@ -138,12 +138,12 @@ public class MirebexAnimation : MirebexControl
                 actionDelegate();
                 // Clearing the started flag stops the callback from firing again on the next
                 // frame.
-                startDic.Add(nameclip, false);
+                startDic.Add(playedClip, false);
                 if (AutoDestroyDelegate)
                 {
                     // Only the callback is removed. The argument stays in objectDic and is
                     // replaced on the next setDelegate.
-                    delegateDic.Remove(nameclip);
+                    delegateDic.Remove(playedClip);
                 }
             }
         }

@@ -53,9 +53,9 @@ public class MirebexButton : MirebexControl
 
         MirebexButton mirebexBt = this.gameObject.GetComponent<MirebexButton>();
 
-        string val, title, say, tip, msgTemp; ;
+        string val, title, say, msgTemp;
 
-        dicDelegate xxxxxx;
+        dicDelegate onTipOk;
 
         MultiDictionary<string, object> multiDic;
 
@@ -255,13 +255,13 @@ public class MirebexButton : MirebexControl
                 }
                 else
                 {
-                    xxxxxx = (object o) =>
+                    onTipOk = (object o) =>
                     {
                         Messager.Broadcast<LoginType, string>(MainEType.LoginModel.ToString(), LoginType.FBBeginConnect, string.Empty);
                     };
                     // "td_ok" is the callback the tip menu runs on confirm, and "x" is passed as
                     // true. Without a Facebook login the shop opens only after connecting.
-                    multiDic = new MultiDictionary<string, object> { { "val", "连接到Facebook！商店将会开启。" }, { "x", true }, { "td_ok", xxxxxx } };
+                    multiDic = new MultiDictionary<string, object> { { "val", "连接到Facebook！商店将会开启。" }, { "x", true }, { "td_ok", onTipOk } };
                     //初始化
                     Messager.Broadcast<MultiDictionary<string, object>>(MainEType.ShowTipMenu.ToString(), multiDic);
                 }
@@ -401,7 +401,7 @@ public class MirebexButton : MirebexControl
                 // again, and the confirm path waits for a FBLogout sync.
                 isSynToServer = true;
 
-                xxxxxx = (object o) =>
+                onTipOk = (object o) =>
                 {
                     Callback<MainNetData.UpdateSingal> onLogout = null;
                     onLogout = delegate(MainNetData.UpdateSingal signal)
@@ -428,11 +428,11 @@ public class MirebexButton : MirebexControl
                     Messager.AddListener<MainNetData.UpdateSingal>(MainEType.DataSynComplete.ToString(), onLogout);
                     Messager.Broadcast<MainNetData.UpdateSingal>(MainEType.DataSynStart.ToString(), MainNetData.UpdateSingal.FBLogout);
                 };
-                dicDelegate xxxxxxx = (object o) =>
+                dicDelegate onTipNo = (object o) =>
                 {
                     isSynToServer = false;
                 };
-                multiDic = new MultiDictionary<string, object> { { "val", "登出Facebook后将会恢复到单机进度" }, { "x", true }, { "td_ok", xxxxxx }, { "td_no", xxxxxxx } };
+                multiDic = new MultiDictionary<string, object> { { "val", "登出Facebook后将会恢复到单机进度" }, { "x", true }, { "td_ok", onTipOk }, { "td_no", onTipNo } };
                 //初始化
                 Messager.Broadcast<MultiDictionary<string, object>>(MainEType.ShowTipMenu.ToString(), multiDic);
 
@@ -450,11 +450,11 @@ public class MirebexButton : MirebexControl
                 }
                 else
                 {
-                    dicDelegate xxxxxxxx = (object o) =>
+                    dicDelegate onGoShop = (object o) =>
                     {
                         Messager.Broadcast<LoginType, string>(MainEType.LoginModel.ToString(), LoginType.ShopLogin, string.Empty);
                     };
-                    MultiDictionary<string, object> multiDic2 = new MultiDictionary<string, object> { { "val", "金币不足！是否前往商店购买?" }, { "x", true }, { "td_ok", xxxxxxxx } };
+                    MultiDictionary<string, object> multiDic2 = new MultiDictionary<string, object> { { "val", "金币不足！是否前往商店购买?" }, { "x", true }, { "td_ok", onGoShop } };
                     //初始化
                     Messager.Broadcast<MultiDictionary<string, object>>(MainEType.ShowTipMenu.ToString(), multiDic2);
                 }

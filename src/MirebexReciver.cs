@@ -135,8 +135,8 @@ public static class MirebexReciver
                 Singleton<CNetClient>.Instance.gamein(wait);
                 break;
             case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_FRIENDSTAGE:
-                ProtoCmd.ResponseFriendStage friendjson = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseFriendStage>(rev.data);
-                Singleton<FBSocial>.Instance.responseAppFriendNextStage(friendjson);
+                ProtoCmd.ResponseFriendStage friendStage = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseFriendStage>(rev.data);
+                Singleton<FBSocial>.Instance.responseAppFriendNextStage(friendStage);
                 break;
             case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_FRIENDSELECTEDSTAGE:
                 ProtoCmd.ResponseFriendSelectedStage friendSelected = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseFriendSelectedStage>(rev.data);
@@ -144,8 +144,8 @@ public static class MirebexReciver
                 break;
             case (byte)ProtoCmd.ParaType.PARA_HALL_RESPONSE_SHOPDATA:
 
-                ProtoCmd.ResponseShopData shopJson = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseShopData>(rev.data);
-                Singleton<ShopManager>.Instance.responseShopData(shopJson);
+                ProtoCmd.ResponseShopData shopData = CProtoCommand.ProtobufDeserialize<ProtoCmd.ResponseShopData>(rev.data);
+                Singleton<ShopManager>.Instance.responseShopData(shopData);
                 break;
             case (byte)ProtoCmd.ParaType.PARA_HALL_QUIT_MATCHING:
 

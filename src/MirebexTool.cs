@@ -15,8 +15,8 @@ public static class MirebexTool {
         return Encoding.UTF8.GetString(bytes).TrimEnd(new char[1]);
     }
 
-    public static byte[] stringToBytes(string bytes) {
-        return Encoding.UTF8.GetBytes(bytes);
+    public static byte[] stringToBytes(string str) {
+        return Encoding.UTF8.GetBytes(str);
     }
 
     public static void destroyChild(Transform parent) {

@@ -205,9 +205,9 @@ public class PVEMenu : PMenu
             hammerBaseClone.parent = boss.hammerBase.parent;
             hammerBaseClone.localPosition = boss.hammerBase.localPosition;
             hammerBaseClone.localScale = boss.hammerBase.localScale;
-            MirebexAnimation quanjiClone = MirebexTool.getChild<MirebexAnimation>(hammerBaseClone, "chuizi");
-            quanjiClone.playAnimation(false);
-            quanjiClone.setDelegate(new dicDelegate(BossHp), o);
+            MirebexAnimation chuiziClone = MirebexTool.getChild<MirebexAnimation>(hammerBaseClone, "chuizi");
+            chuiziClone.playAnimation(false);
+            chuiziClone.setDelegate(new dicDelegate(BossHp), o);
         }
         else
         {

@@ -103,10 +103,10 @@ public class PveEnergyManager : Singleton<PveEnergyManager> {
     {
         Debug.Log("shotshotshotshotshotshot");
         List<List<EnergyLogic>> vl =  _dic.ValueList;
-        foreach (var var in vl)
+        foreach (var colour in vl)
         {
-            EnergyLogic e = var[0];
-            int n = var.Count;
+            EnergyLogic e = colour[0];
+            int n = colour.Count;
 
             e.dSkill(n);
             if (n == attackNowCountConst)
