@@ -21,7 +21,7 @@ public class CallWhenFinished : MonoBehaviour
             {
                 GameObject go = GameObject.Find("/Singleton");
 
-                if (!!go)
+                if (go)
                 {
                     _instance = go.GetComponent<CallWhenFinished>();
                     if (_instance == null)

@@ -166,7 +166,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
         for (int i = 0; i < _posMaskList.Count; i++)
         {
           
-                _posMaskList[i].transform.parent = (mObj.ObjUI).transform;
+                _posMaskList[i].transform.parent = mObj.ObjUI.transform;
                 _posMaskList[i].transform.localRotation = Quaternion.identity;
                 _posMaskList[i].transform.localScale = Vector3.one;
            
@@ -174,17 +174,17 @@ public class MeiObjManager : Singleton<MeiObjManager>
 
         // OX and OY are the unscaled sprite size. The markers sit at plus or minus half of each,
         // which puts them on the four corners.
-        mObj.OX = (mObj.ObjUI.sprite).transform.localScale.x;
-        mObj.OY = ((mObj.ObjUI.sprite).transform.localScale.y);
+        mObj.OX = mObj.ObjUI.sprite.transform.localScale.x;
+        mObj.OY = mObj.ObjUI.sprite.transform.localScale.y;
 
-        (_posMaskList[0]).transform.localPosition = new Vector3(-mObj.OX / 2, mObj.OY / 2);
-        (_posMaskList[1]).transform.localPosition = new Vector3(mObj.OX / 2, mObj.OY / 2);
-        (_posMaskList[2]).transform.localPosition = new Vector3(-mObj.OX / 2, -mObj.OY / 2);
-        (_posMaskList[3]).transform.localPosition = new Vector3(mObj.OX / 2, -mObj.OY / 2);
+        _posMaskList[0].transform.localPosition = new Vector3(-mObj.OX / 2, mObj.OY / 2);
+        _posMaskList[1].transform.localPosition = new Vector3(mObj.OX / 2, mObj.OY / 2);
+        _posMaskList[2].transform.localPosition = new Vector3(-mObj.OX / 2, -mObj.OY / 2);
+        _posMaskList[3].transform.localPosition = new Vector3(mObj.OX / 2, -mObj.OY / 2);
 
 
-        (mObj.ObjUI).transform.localScale = new Vector3(mObj.Sca,mObj.Sca,1f);
-        (mObj.ObjUI).transform.rotation = Quaternion.Euler(new Vector3(0,0, mObj.Rot));
+        mObj.ObjUI.transform.localScale = new Vector3(mObj.Sca,mObj.Sca,1f);
+        mObj.ObjUI.transform.rotation = Quaternion.Euler(new Vector3(0,0, mObj.Rot));
 
         // Reparenting keeps the world pose, so the marker localPositions afterwards are in
         // parent-menu space. The bounds below depend on this.
@@ -195,18 +195,18 @@ public class MeiObjManager : Singleton<MeiObjManager>
 
 
         float X1, X2, Y1, Y2;
-        X1 = (_posMaskList[0]).transform.localPosition.x;
-        X2 = (_posMaskList[0]).transform.localPosition.x;
-        Y1 = (_posMaskList[0]).transform.localPosition.y;
-        Y2 = (_posMaskList[0]).transform.localPosition.y;
+        X1 = _posMaskList[0].transform.localPosition.x;
+        X2 = _posMaskList[0].transform.localPosition.x;
+        Y1 = _posMaskList[0].transform.localPosition.y;
+        Y2 = _posMaskList[0].transform.localPosition.y;
 
         for (int i = 1; i < _posMaskList.Count; i++)
         {
-            X1 = Mathf.Min(X1, (_posMaskList[i]).transform.localPosition.x);
-            X2 = Mathf.Max(X2, (_posMaskList[i]).transform.localPosition.x);
+            X1 = Mathf.Min(X1, _posMaskList[i].transform.localPosition.x);
+            X2 = Mathf.Max(X2, _posMaskList[i].transform.localPosition.x);
 
-            Y1 = Mathf.Min(Y1, (_posMaskList[i]).transform.localPosition.y);
-            Y2 = Mathf.Max(Y2, (_posMaskList[i]).transform.localPosition.y);
+            Y1 = Mathf.Min(Y1, _posMaskList[i].transform.localPosition.y);
+            Y2 = Mathf.Max(Y2, _posMaskList[i].transform.localPosition.y);
         }
         // Example: a 100 x 50 sprite at scale 1 rotated 90 degrees gives OW 50 and OH 100. At 45
         // degrees both are about 106.
@@ -301,7 +301,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
         {
             for (int i = 0; i < list[j].spriteList.Count; i++)
             {
-                sca = 0.7f;;
+                sca = 0.7f;
                 OW = list[j].spriteList[i].outer.width*sca;
                 OH = list[j].spriteList[i].outer.height*sca;
 
@@ -325,8 +325,8 @@ public class MeiObjManager : Singleton<MeiObjManager>
         mObj.changeSprite(StrOW[index1]);
         mObj.MaxW = maxw;
         mObj.MaxH = maxh;
-        OW = (mObj.ObjUI.sprite).transform.localScale.x;
-        OH = (mObj.ObjUI.sprite).transform.localScale.y;
+        OW = mObj.ObjUI.sprite.transform.localScale.x;
+        OH = mObj.ObjUI.sprite.transform.localScale.y;
 
         // When the sprite's and the slot's aspect orientations differ, a random plus or minus 90
         // degree turn is applied and OW and OH are swapped to match.
@@ -347,8 +347,8 @@ public class MeiObjManager : Singleton<MeiObjManager>
                 rot = -90;
             }
 
-            OW = (mObj.ObjUI.sprite).transform.localScale.y;
-            OH = (mObj.ObjUI.sprite).transform.localScale.x;
+            OW = mObj.ObjUI.sprite.transform.localScale.y;
+            OH = mObj.ObjUI.sprite.transform.localScale.x;
         }
 
         // Scales by the long sides unless that would make the short side overflow, and never
@@ -357,14 +357,14 @@ public class MeiObjManager : Singleton<MeiObjManager>
         if (Mathf.Max(maxw, maxh) / Mathf.Max(OW, OH) * Mathf.Min(OW, OH) / Mathf.Min(maxw, maxh) <= 1)
         {
             float bl = Mathf.Max(maxw, maxh) / Mathf.Max(OW, OH);
-            if (bl >= 1) { bl = 1; };
+            if (bl >= 1) { bl = 1; }
             sca = bl;
         }
         else
         {
             float bl = Mathf.Min(maxw, maxh) / Mathf.Min(OW, OH);
-            if (bl >= 1) { bl = 1; };
-            sca = (bl);
+            if (bl >= 1) { bl = 1; }
+            sca = bl;
         }
 
         if (sca < 0.7f)
@@ -637,7 +637,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
             mObj2.init();
             float xx = UnityEngine.Random.Range(mObj.Rx - mObj.MaxW / 2 + mObj2.OW / 2, mObj.Rx + mObj.MaxW / 2 - mObj2.OW / 2);
 
-            (mObj2.ObjUI).transform.localPosition = new Vector3(xx, yy, (mObj.ObjUI).transform.localPosition.z);
+            mObj2.ObjUI.transform.localPosition = new Vector3(xx, yy, mObj.ObjUI.transform.localPosition.z);
             TotalObjList.Add(mObj2);
             AllTotalObjList.Add(mObj2);
             for (int i = 0; i < (mObj2.ObjDat as MeiObjData).ValueList.Count; i++)
@@ -663,7 +663,7 @@ public class MeiObjManager : Singleton<MeiObjManager>
                 mObj.Rx = xx;
                 mObj.init();
                 float xx2 = UnityEngine.Random.Range(xx - w / 2 + mObj.OW / 2, xx + w / 2 - mObj.OW / 2);
-                (mObj.ObjUI).transform.localPosition = new Vector3(xx2, yy - _lastObj.OH / 2 - mObj.OH / 2, (mObj.ObjUI).transform.localPosition.z);
+                mObj.ObjUI.transform.localPosition = new Vector3(xx2, yy - _lastObj.OH / 2 - mObj.OH / 2, mObj.ObjUI.transform.localPosition.z);
                 TotalObjList.Add(mObj);
                 AllTotalObjList.Add(mObj);
                 for (int i = 0; i < (mObj.ObjDat as MeiObjData).ValueList.Count; i++)

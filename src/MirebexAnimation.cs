@@ -95,7 +95,7 @@ public class MirebexAnimation : MirebexControl
     public override void init()
     {
         base.init();
-        animationP = base.animation;
+        animationP = animation;
         if (defaultHide)
         {
             show(false);

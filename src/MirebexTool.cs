@@ -10,9 +10,8 @@ public static class MirebexTool {
         if(bytes == null) {
             return string.Empty;
         }
-        // new char[1] holds a single '\0', so this strips trailing NUL padding left by fixed-size
-        // byte buffers.
-        return Encoding.UTF8.GetString(bytes).TrimEnd(new char[1]);
+        // Strips trailing NUL padding left by fixed-size byte buffers.
+        return Encoding.UTF8.GetString(bytes).TrimEnd('\0');
     }
 
     public static byte[] stringToBytes(string str) {
@@ -46,7 +45,7 @@ public static class MirebexTool {
     public static T getParents<T>(Transform go) where T : Component {
         T rt = NGUITools.FindInParents<T>(go.gameObject);
         if(rt == null) {
-            Debug.LogError(string.Concat("getParents<T> null " + GetHierarchy(go)));
+            Debug.LogError("getParents<T> null " + GetHierarchy(go));
             return null;
         }
         return rt;

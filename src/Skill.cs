@@ -312,10 +312,11 @@ public class Skill
 
     public void removeAllObjSkill()
     {
-        for (int i = 0; i < objSkillList.Count; i--, i++)
+        for (int i = 0; i < objSkillList.Count; i++)
         {
             objSkillList[i].end();
             objSkillList.RemoveAt(i);
+            i--;
         }
     }
 

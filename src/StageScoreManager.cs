@@ -100,7 +100,7 @@ public class StageScoreManager : Singleton<StageScoreManager>
                         clone.transform.localScale = Vector3.one;
                         // Keeps x and y but zeroes z so the row stays on the grid's plane after
                         // reparenting.
-                        clone.transform.transform.localPosition = new Vector3(clone.transform.localPosition.x, clone.transform.localPosition.y, 0);
+                        clone.transform.localPosition = new Vector3(clone.transform.localPosition.x, clone.transform.localPosition.y, 0);
                         clone.show(true);
                     }
                     else

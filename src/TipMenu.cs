@@ -70,8 +70,6 @@ public class TipMenu : MirebexMenu
         show(false);
     }
 
-    private static Dictionary<string, int> fx;
-
     private void showTipMenu(string val, bool x)
     {
         tip.setTxt(Configur.getLanguage(val));
