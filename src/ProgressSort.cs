@@ -60,7 +60,7 @@ public class ProgressSort
     }
 
     /// <summary>
-    /// Writes accid to the low 32 bits of the key (the progress) in ranking order. Each pass walks
+    /// Maps each accid to its progress (the low 32 bits of its key), in ranking order. Each pass walks
     /// the list from the start, so the cost is quadratic in the number of players.
     /// </summary>
     public void FillSortOut()
