@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 /// <summary>
 /// Confirm dialog opened by the ShowTipMenu message, with optional OK and cancel callbacks.
 /// </summary>
